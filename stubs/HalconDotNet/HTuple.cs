@@ -38,6 +38,7 @@ namespace HalconDotNet
         public HTuple(HTuple t) { E = t == null ? new List<object>() : new List<object>(t.E); }
         public HTuple(params HTuple[] ts) : this() { foreach (var t in ts) E.AddRange(t.E); }
         public HTuple(int[] v) : this() { foreach (var x in v) E.Add((long)x); }
+        public HTuple(long[] v) : this() { foreach (var x in v) E.Add(x); }
         public HTuple(double[] v) : this() { foreach (var x in v) E.Add(x); }
         internal HTuple(object handleOrValue) : this() { E.Add(Norm(handleOrValue)); }
         internal HTuple(IEnumerable<object> values) : this() { foreach (var v in values) E.Add(Norm(v)); }
