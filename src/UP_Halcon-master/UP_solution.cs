@@ -238,7 +238,7 @@ namespace Elrinia
                             .TupleSelect(0)), new HTuple(1000).TupleConcat(100000000000L));
                     }
                     ho_RegionUnion4.Dispose();
-                    HOperatorSet.Union2(ho_SelectedRegions7, ho_SelectedRegions8, out ho_RegionUnion4
+                    HOperatorSet.ConcatObj(ho_SelectedRegions7, ho_SelectedRegions8, out ho_RegionUnion4
                         );
                     //用final mask 將抓到的區域框出 並減少 threshold 造成區域不完整的現象
                     ho_ImageReduced.Dispose();
@@ -369,7 +369,7 @@ namespace Elrinia
                     HOperatorSet.SelectShape(ho_ConnectedRegions11, out ho_BrightDefect, "inner_radius",
                         "and", 1.5, 10000000);
                     ho_SelectedRegions11.Dispose();
-                    HOperatorSet.Union2(ho_RegionDifference2, ho_BrightDefect, out ho_SelectedRegions11);
+                    HOperatorSet.ConcatObj(ho_RegionDifference2, ho_BrightDefect, out ho_SelectedRegions11);
                     {
                         HObject ExpTmpOutVar_0;
                         HOperatorSet.Connection(ho_SelectedRegions11, out ExpTmpOutVar_0);
@@ -386,7 +386,7 @@ namespace Elrinia
                         ho_SelectedRegions11 = ExpTmpOutVar_0;
                     }
                     ho_RegionUnion7.Dispose();
-                    HOperatorSet.Union2(ho_RegionUnion4, ho_SelectedRegions11, out ho_RegionUnion7);
+                    HOperatorSet.ConcatObj(ho_RegionUnion4, ho_SelectedRegions11, out ho_RegionUnion7);
                     {
                         HObject ExpTmpOutVar_0;
                         HOperatorSet.Union1(ho_RegionUnion7, out ExpTmpOutVar_0);

@@ -33,7 +33,7 @@ namespace Elrinia.Tests
 
         public static HTuple T(Dictionary<string, object> r, string name) => (HTuple)r["hv_" + name];
         public static HObject Rect(int r1, int c1, int r2, int c2) { HOperatorSet.GenRectangle1(out HObject r, r1, c1, r2, c2); return r; }
-        public static HObject Disc(int r, int c, double radius) { HOperatorSet.GenCircle(out HObject d, r, c, radius); return d; }
+        public static HObject Disc(double r, double c, double radius) { HOperatorSet.GenCircle(out HObject d, r, c, radius); return d; }
         public static HObject Concat(params HObject[] objs)
         {
             HOperatorSet.GenEmptyObj(out HObject all);

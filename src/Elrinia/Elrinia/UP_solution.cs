@@ -246,7 +246,7 @@ namespace Elrinia
                     }
 
                     ho_light_and_zero_region.Dispose();
-                    HOperatorSet.Union2(ho_select_region2, ho_light_select_region, out ho_light_and_zero_region
+                    HOperatorSet.ConcatObj(ho_select_region2, ho_light_select_region, out ho_light_and_zero_region
                             );
                     {
                         HObject ExpTmpOutVar_0;
@@ -256,7 +256,7 @@ namespace Elrinia
                     }
 
                     ho_final_region.Dispose();
-                    HOperatorSet.Union2(ho_temp_union_region, ho_light_and_zero_region, out ho_final_region);
+                    HOperatorSet.ConcatObj(ho_temp_union_region, ho_light_and_zero_region, out ho_final_region);
 
                     ho_TEXT_defect.Dispose();
                     HOperatorSet.Union1(ho_final_region, out ho_TEXT_defect);
