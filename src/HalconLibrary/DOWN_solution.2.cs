@@ -833,19 +833,19 @@ namespace Elrinia
                             //Defect Region所有的缺陷
                             {
                                 HObject ExpTmpOutVar_0;
-                                HOperatorSet.Union2(ho_Defect_region, ho_Boundary_error_region, out ExpTmpOutVar_0);
+                                HOperatorSet.ConcatObj(ho_Defect_region, ho_Boundary_error_region, out ExpTmpOutVar_0);
                                 ho_Defect_region.Dispose();
                                 ho_Defect_region = ExpTmpOutVar_0;
                             }
                             {
                                 HObject ExpTmpOutVar_0;
-                                HOperatorSet.Union2(ho_Defect_region, ho_IR_error_region, out ExpTmpOutVar_0);
+                                HOperatorSet.ConcatObj(ho_Defect_region, ho_IR_error_region, out ExpTmpOutVar_0);
                                 ho_Defect_region.Dispose();
                                 ho_Defect_region = ExpTmpOutVar_0;
                             }
                             {
                                 HObject ExpTmpOutVar_0;
-                                HOperatorSet.Union2(ho_Defect_region, ho_Text_error_region, out ExpTmpOutVar_0);
+                                HOperatorSet.ConcatObj(ho_Defect_region, ho_Text_error_region, out ExpTmpOutVar_0);
                                 ho_Defect_region.Dispose();
                                 ho_Defect_region = ExpTmpOutVar_0;
                             }

@@ -262,7 +262,7 @@ namespace Elrinia
                     }
                     //
                     ho_region_union_2.Dispose();
-                    HOperatorSet.Union2(ho_selected_region_area_1, ho_selected_region_area_2, out ho_region_union_2);
+                    HOperatorSet.ConcatObj(ho_selected_region_area_1, ho_selected_region_area_2, out ho_region_union_2);
                     {
                         HObject ExpTmpOutVar_0;
                         HOperatorSet.Union1(ho_region_union_2, out ExpTmpOutVar_0);
@@ -271,7 +271,7 @@ namespace Elrinia
                     }
                     //
                     ho_region_union_result2.Dispose();
-                    HOperatorSet.Union2(ho_region_union2, ho_region_union_2, out ho_region_union_result2);
+                    HOperatorSet.ConcatObj(ho_region_union2, ho_region_union_2, out ho_region_union_result2);
                     ho_TEXT_defect.Dispose();
                     HOperatorSet.Union1(ho_region_union_result2, out ho_TEXT_defect);
                 }

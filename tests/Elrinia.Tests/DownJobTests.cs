@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using HalconDotNet;
 using Xunit;
@@ -11,8 +12,8 @@ namespace Elrinia.Tests
     // around a bright window open at the top, with a 120-row chin), then the rules its result rests on.
     public class DownJobTests
     {
-        static Dictionary<string, object> Down(HObject image, CancellationTokenSource cts = null)
-            => Jobs.Call("down_solution", image, Dict("down"), cts ?? new CancellationTokenSource());
+        static Dictionary<string, object> Down(HObject image, CancellationTokenSource cts = null, HTuple dict = null)
+            => Jobs.Call("down_solution", image, dict ?? Dict("down"), cts ?? new CancellationTokenSource());
 
         static int Count(Dictionary<string, object> r, string name) => ((HObject)r["ho_" + name]).CountObj();
 
@@ -55,6 +56,30 @@ namespace Elrinia.Tests
             Assert.Equal(0, T(clean, "Serious_Flag").I);
             Assert.Equal(0, Count(clean, "Defect_region"));
             Assert.Equal(0, T(clean, "Surfaces_Nums").I + T(clean, "Points_Nums").I + T(clean, "Lines_Nums").I);
+        }
+
+        [Fact]
+        public void BrightFlawsInTheIrWindowAndTheLogoAreIrAndTextErrorsAndPartOfTheDefectRegion()
+        {
+            // the example's glass with an IR window (gray 180, r 30 at (680, 190)) and a "T" logo (gray 180) in the chin, as
+            // ../shared/inputs/down_features.py draws them; models in ShapeModels slots 2 (IR) and 3 (TEXT), ROIs 5..8
+            HObject glass = Paint(Image("down_reference.png"), 180, new[] { 656, 248, 687, 327 }, new[] { 688, 280, 703, 295 });
+            HOperatorSet.PaintRegion(Disc(680, 190, 30.5), glass, out glass, 180, "fill");
+            var dict = Dict("down", glass, "[[0, 0, 1, 1], [0, 0, 1, 1], [159, 37, 182, 58], [162, 40, 178, 55], [162, 59, 179, 85], "
+                + "[[164, 62, 171, 81], [172, 70, 175, 73]]]", "{\"ShapeModels\": [[4, 8, 192, 152], 0, [159, 37, 182, 58], [162, 59, 179, 85], 0, 0]}");
+
+            var r = Down(glass, null, dict());
+            Assert.Equal(0, T(r, "IR_errors_Rows").Length + T(r, "Text_errors_Rows").Length);
+            Assert.Equal(0, Count(r, "Defect_region"));
+
+            // bright (240) discs r 7.5 at (680, 195) in the IR window and r 5.5 at (672, 310) in the logo's bar
+            HOperatorSet.PaintRegion(Concat(Disc(680, 195, 7.5), Disc(672, 310, 5.5)), glass, out HObject flawed, 240, "fill");
+            r = Down(flawed, null, dict());
+            Assert.Equal((680.0, 195.0), (T(r, "IR_errors_Rows").D, T(r, "IR_errors_Columns").D));
+            Assert.Equal((672.0, 310.0), (T(r, "Text_errors_Rows").D, T(r, "Text_errors_Columns").D));
+            HOperatorSet.AreaCenter((HObject)r["ho_Defect_region"], out _, out HTuple rows, out _);
+            Assert.Equal(new[] { 672.0, 680.0 }, rows.DArr.OrderBy(x => x));
+            Assert.Equal(0, T(r, "Points_Nums").I + T(r, "Lines_Nums").I + T(r, "Surfaces_Nums").I);
         }
 
         [Fact]

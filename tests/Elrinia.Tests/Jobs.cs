@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using System.Threading;
 using HalconDotNet;
 using Xunit;
@@ -30,6 +31,20 @@ namespace Elrinia.Tests
         /// <summary>The station's dictionary and shape models, built anew for every call as the example builds them (the job consumes both).</summary>
         public static HTuple Dict(string station) =>
             Example.Program.BuildDict(station, Path.Combine(Data, station + ".json"), Path.Combine(Data, station + "_reference.png"));
+
+        /// <summary>A factory of the station's dictionary for a glass with features: the settings of example/data with the entries
+        /// of <paramref name="settings"/> (a JSON object) in place of theirs and the ROIs of <paramref name="moreRois"/> (a JSON
+        /// array) after its ShapeROIs, the models created on <paramref name="reference"/>, as the example builds them.</summary>
+        public static Func<HTuple> Dict(string station, HObject reference, string moreRois, string settings)
+        {
+            string dir = Directory.CreateTempSubdirectory().FullName, json = Path.Combine(dir, station + ".json"), png = Path.Combine(dir, "reference.png");
+            var s = JsonNode.Parse(File.ReadAllText(Path.Combine(Data, station + ".json"))).AsObject();
+            foreach (var roi in JsonNode.Parse(moreRois).AsArray()) s["ShapeROIs"].AsArray().Add(roi.DeepClone());
+            foreach (var kv in JsonNode.Parse(settings).AsObject()) s[kv.Key] = kv.Value.DeepClone();
+            File.WriteAllText(json, s.ToJsonString());
+            HOperatorSet.WriteImage(reference, "png", 0, png);
+            return () => Example.Program.BuildDict(station, json, png);
+        }
 
         public static HTuple T(Dictionary<string, object> r, string name) => (HTuple)r["hv_" + name];
         public static HObject Rect(int r1, int c1, int r2, int c2) { HOperatorSet.GenRectangle1(out HObject r, r1, c1, r2, c2); return r; }

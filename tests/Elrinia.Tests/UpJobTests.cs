@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
-using System.Text.Json.Nodes;
 using System.Threading;
 using HalconDotNet;
 using Xunit;
@@ -64,17 +62,8 @@ namespace Elrinia.Tests
                 new[] { 67, 91, 86, 95 }, new[] { 82, 96, 86, 102 }, new[] { 67, 107, 86, 111 }, new[] { 67, 117, 86, 121 }, new[] { 74, 112, 78, 116 } };
             HObject glass = Paint(Image("up_reference.png"), Disc(261.5, 821.5, 40), 120);
             foreach (var z in logo) glass = Paint(glass, Rect(4 * z[0], 4 * z[1], 4 * z[2] + 3, 4 * z[3] + 3), 180);
-            string dir = Directory.CreateTempSubdirectory().FullName;
-            HOperatorSet.WriteImage(glass, "png", 0, Path.Combine(dir, "ref.png"));
-            var settings = JsonNode.Parse(File.ReadAllText(Path.Combine(Data, "up.json")));
-            settings["UP_Text_Gray"] = JsonNode.Parse("[60, 150, 250]");
-            var rois = settings["ShapeROIs"].AsArray();
-            foreach (string roi in new[] { "[0, 0, 1, 1]", "[0, 0, 1, 1]", "[52, 192, 78, 218]", "[54, 194, 76, 216]", "[63, 71, 90, 125]" })
-                rois.Add(JsonNode.Parse(roi));
-            rois.Add(JsonSerializer.SerializeToNode(logo));
-            settings["ShapeModels"] = JsonNode.Parse("[[8, 12, 180, 288], 0, [52, 192, 78, 218], [63, 71, 90, 125], 0, 0]");
-            File.WriteAllText(Path.Combine(dir, "up.json"), settings.ToJsonString());
-            HTuple dict() => Example.Program.BuildDict("up", Path.Combine(dir, "up.json"), Path.Combine(dir, "ref.png"));
+            var dict = Dict("up", glass, "[[0, 0, 1, 1], [0, 0, 1, 1], [52, 192, 78, 218], [54, 194, 76, 216], [63, 71, 90, 125], "
+                + JsonSerializer.Serialize(logo) + "]", "{\"UP_Text_Gray\": [60, 150, 250], \"ShapeModels\": [[8, 12, 180, 288], 0, [52, 192, 78, 218], [63, 71, 90, 125], 0, 0]}");
 
             var r = Up(glass, dict());
             Assert.Equal(0, T(r, "IR_errors_Rows").Length + T(r, "Text_errors_Rows").Length);
@@ -86,7 +75,6 @@ namespace Elrinia.Tests
             Assert.Equal((304.5, 309.5), (T(r, "Text_errors_Rows").D, T(r, "Text_errors_Columns").D));
             Assert.Equal(new[] { 270.0, 304.5 }, Rows((HObject)r["ho_Defect_region"]).OrderBy(x => x));
             Assert.Equal(0, T(r, "Points_Nums").I + T(r, "Lines_Nums").I + T(r, "Surfaces_Nums").I);
-            Directory.Delete(dir, true);
         }
 
         [Fact]

@@ -226,7 +226,7 @@ public void Extract_IR_defect(HObject ho_pre_image, HObject ho_match_IR_region,
                     0)), new HTuple(1000).TupleConcat(100000000000L));
             }
             ho_RegionUnion2.Dispose();
-            HOperatorSet.Union2(ho_SelectedRegions13, ho_SelectedRegions14, out ho_RegionUnion2
+            HOperatorSet.ConcatObj(ho_SelectedRegions13, ho_SelectedRegions14, out ho_RegionUnion2
                 );
             ho_ImageReduced3.Dispose();
             HOperatorSet.ReduceDomain(ho_pre_image, ho_RegionUnion3, out ho_ImageReduced3
@@ -348,7 +348,7 @@ public void Extract_IR_defect(HObject ho_pre_image, HObject ho_match_IR_region,
             HOperatorSet.SelectShape(ho_ConnectedRegions3, out ho_BrightRegions, "inner_radius",
                 "and", 1.5, 10000000);
             ho_RegionDifference5.Dispose();
-            HOperatorSet.Union2(ho_RegionErosion2, ho_BrightRegions, out ho_RegionDifference5
+            HOperatorSet.ConcatObj(ho_RegionErosion2, ho_BrightRegions, out ho_RegionDifference5
                 );
             {
             HObject ExpTmpOutVar_0;
@@ -365,7 +365,7 @@ public void Extract_IR_defect(HObject ho_pre_image, HObject ho_match_IR_region,
             ho_RegionDifference5 = ExpTmpOutVar_0;
             }
             ho_RegionUnion.Dispose();
-            HOperatorSet.Union2(ho_RegionUnion2, ho_RegionDifference5, out ho_RegionUnion);
+            HOperatorSet.ConcatObj(ho_RegionUnion2, ho_RegionDifference5, out ho_RegionUnion);
             {
             HObject ExpTmpOutVar_0;
             HOperatorSet.Union1(ho_RegionUnion, out ExpTmpOutVar_0);
