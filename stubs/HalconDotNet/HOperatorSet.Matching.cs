@@ -21,6 +21,9 @@ namespace HalconDotNet
         public double MinContrast, AngleStart, AngleExtent; // AngleStart/AngleExtent: the range given at creation
         public bool IgnoreGlobalPolarity;
 
+        /// <summary>An uncleared copy; the levels are never changed after creation, so they are shared.</summary>
+        public ShapeModel Copy() { var c = (ShapeModel)MemberwiseClone(); c.Cleared = false; return c; }
+
         public const int Pad = 2;     // zero border around the gradient images, so that lookups one pixel outside stay valid
 
         /// <summary>An image pyramid level: gray values, size, and the unit gradient (zero below the contrast) padded by Pad.</summary>
@@ -373,5 +376,21 @@ namespace HalconDotNet
             if (modelID == null || modelID.Length != 1 || !(modelID.E[0] is ShapeModel m)) throw new HalconException("clear_shape_model: wrong type of handle");
             m.Cleared = true;
         }
+
+        /// <summary>A serialized item: here the copy of the model it was made from.</summary>
+        internal sealed class SerializedItem : HandleObj { public ShapeModel Model; }
+
+        /// <summary>serialize_shape_model: an item that later deserializes to a new, independent model.</summary>
+        public static void SerializeShapeModel(HTuple modelID, out HTuple serializedItemHandle)
+        {
+            serializedItemHandle = new HTuple((object)new SerializedItem { Model = HandleObj.Of<ShapeModel>(modelID, "serialize_shape_model").Copy() });
+        }
+
+        public static void DeserializeShapeModel(HTuple serializedItemHandle, out HTuple modelID)
+        {
+            modelID = new HTuple((object)HandleObj.Of<SerializedItem>(serializedItemHandle, "deserialize_shape_model").Model.Copy());
+        }
+
+        public static void ClearSerializedItem(HTuple serializedItemHandle) { HandleObj.Of<SerializedItem>(serializedItemHandle, "clear_serialized_item").Cleared = true; }
     }
 }

@@ -258,6 +258,7 @@ namespace HalconDotNet
         public HTuple TupleSgn() => Map(this, x => x is long l ? (long)Math.Sign(l) : (long)Math.Sign(Num(x)));
         public HTuple TupleInt() => Map(this, x => x is long ? x : (long)Math.Truncate(Num(x)));
         public HTuple TupleLong() => TupleInt();
+        public HTuple TupleReal() => Map(this, x => Num(x));
         public HTuple TupleRad() => Map(this, x => Num(x) * Math.PI / 180.0);
         public HTuple TupleAbs() => Map(this, x => x is long l ? Math.Abs(l) : (object)Math.Abs(Num(x)));
         HTuple Extreme(int sign, string name)

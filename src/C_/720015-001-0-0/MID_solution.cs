@@ -339,7 +339,10 @@ namespace Elrinia
                         hv_temp_find.Dispose();
                         using (new HDevDisposeHelper())
                         {
-                            hv_temp_find = ExpGetGlobalVar_ShapeModels().TupleSelect(hv_ModelID).Clone();
+                            HTuple hv_SerializedItem;
+                            HOperatorSet.SerializeShapeModel(ExpGetGlobalVar_ShapeModels().TupleSelect(hv_ModelID), out hv_SerializedItem);
+                            HOperatorSet.DeserializeShapeModel(hv_SerializedItem, out hv_temp_find);
+                            HOperatorSet.ClearSerializedItem(hv_SerializedItem);
                         }
                         ho_Struct.Dispose();
                         HOperatorSet.GenEmptyObj(out ho_Struct);

@@ -315,7 +315,7 @@ namespace Elrinia
                 {
                     //提取外边缘ROI区域
                     ho_DefectRegionBorder_Hole.Dispose();
-                    HalconDotNet.HOperatorSet.GenEmptyObj(out ho_DefectRegionBorder_Hole);
+                    HalconDotNet.HOperatorSet.GenEmptyRegion(out ho_DefectRegionBorder_Hole);
                     ho_ConnectedRegions1.Dispose();
                     HalconDotNet.HOperatorSet.Connection(ho_EdgeROI_Hole, out ho_ConnectedRegions1
                         );
