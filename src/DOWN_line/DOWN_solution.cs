@@ -342,7 +342,6 @@ namespace Elrinia
                     new HTuple(30).TupleRad(), 0.001,
                     1, 0.4, "none", 10, 0.9, out hv_Row2, out hv_Column4,
                     out hv_Phi3, out hv_Score1);
-                HOperatorSet.ClearShapeModel(model_handle);
                 if ((int)(new HTuple(hv_Score1.TupleGreaterEqual(0.4))) != 0)
                 {
                     ho_ROI_0.Dispose();
