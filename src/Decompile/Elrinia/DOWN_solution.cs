@@ -355,7 +355,6 @@ namespace Elrinia
                     HOperatorSet.FindShapeModel(ho_ImageZoomed, hv_ShapeModelID, (new HTuple(-30)).TupleRad()
                         , (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row1,
                         out hv_Column1, out hv_Angle, out hv_Score);
-                    HOperatorSet.ClearShapeModel(hv_ShapeModelID);
                 }
                 //匹配上之后便利出匹配到的区域进行赋值
                 if ((int)(new HTuple(hv_Score.TupleGreaterEqual(0.4))) != 0)
