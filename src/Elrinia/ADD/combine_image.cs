@@ -363,7 +363,6 @@ namespace Elrinia
                     HOperatorSet.FindShapeModel(ho_GrayImage5, hv_shape_model, (new HTuple(-30)).TupleRad()
                         , (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row,
                         out hv_Column, out hv_Angle, out hv_Score);
-                    HOperatorSet.ClearShapeModel(hv_shape_model);
                 }
                 if ((int)(new HTuple(hv_Score.TupleGreaterEqual(0.4))) != 0)
                 {
