@@ -76,13 +76,13 @@ namespace Elrinia
                     restArea.Dispose();
                     restRow.Dispose();
                     restColumn.Dispose();
-                    HOperatorSet.AreaCenter(restRegion, out restArea, out restRow, out restColumn);
+                    HOperatorSet.AreaCenter(selectedParts, out restArea, out restRow, out restColumn);
                     rectRow.Dispose();
                     rectColumn.Dispose();
                     rectPhi.Dispose();
                     rectLength1.Dispose();
                     rectLength2.Dispose();
-                    HOperatorSet.SmallestRectangle2(restRegion, out rectRow, out rectColumn, out rectPhi, out rectLength1, out rectLength2);
+                    HOperatorSet.SmallestRectangle2(selectedParts, out rectRow, out rectColumn, out rectPhi, out rectLength1, out rectLength2);
                     rectangle.Dispose();
                     HOperatorSet.GenRectangle2(out rectangle, rectRow, rectColumn, rectPhi, rectLength1, rectLength2);
                     hv_row_LH.Dispose();
@@ -188,7 +188,7 @@ namespace Elrinia
                 circleRow.Dispose();
                 circleColumn.Dispose();
                 circleRadius.Dispose();
-                HOperatorSet.SmallestCircle(ho_Region, out circleRow, out circleColumn, out circleRadius);
+                HOperatorSet.SmallestCircle(firstRegion, out circleRow, out circleColumn, out circleRadius);
                 areaPerRadius.Dispose();
                 using (new HDevDisposeHelper())
                 {
