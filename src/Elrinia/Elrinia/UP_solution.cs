@@ -395,7 +395,6 @@ namespace Elrinia
                 HOperatorSet.FindShapeModel(ho_TEXT_region, hv_shape_TEXT_ID, (new HTuple(-90)).TupleRad()
                     , (new HTuple(90)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_match_row,
                     out hv_match_column, out hv_match_angle, out hv_match_score);
-                HOperatorSet.ClearShapeModel(hv_shape_TEXT_ID);
 
                 if ((int)(new HTuple(hv_match_score.TupleGreaterEqual(0.6))) != 0)
                 {
