@@ -95,7 +95,6 @@ namespace Elrinia
                                 HOperatorSet.FindShapeModel(ho_ImageZoom, hv_shape_model2, (new HTuple(-30)).TupleRad()
                                     , (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_template_row,
                                     out hv_template_column, out hv_template_angle, out hv_template_score);
-                                HOperatorSet.ClearShapeModel(hv_shape_model2);
                             }
                         }
 
@@ -232,7 +231,6 @@ namespace Elrinia
                     HOperatorSet.FindShapeModel(ho_ImageZoom, hv_shape_model2, (new HTuple(-30)).TupleRad()
                         , (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_template_row,
                         out hv_template_column, out hv_template_angle, out hv_template_score);
-                    HOperatorSet.ClearShapeModel(hv_shape_model2);
                 }
 
                 if ((int)(new HTuple(hv_template_score.TupleGreaterEqual(0.3))) != 0)
