@@ -50,7 +50,6 @@ namespace Elrinia
 				HOperatorSet.FindShapeModel(ho_zoomed_ho_hole_or_logo_detect_image, hv_HOLE_model,
 					(new HTuple(0)).TupleRad(), (new HTuple(360)).TupleRad(), 0.001, 
 					1, 0.4, "none", 10, 0.9, out hv_Row2, out hv_Column2, out hv_Deg, out hv_Score1);
-				HOperatorSet.ClearShapeModel(hv_HOLE_model);
 				if ((int)(new HTuple(hv_Score1.TupleGreaterEqual(0.4))) != 0)
 				{
 					ho_match_HOLE_rect.Dispose();
