@@ -135,7 +135,6 @@ namespace Elrinia
                     HOperatorSet.FindShapeModel(ho_ImageZoom, hv_ModelID, (new HTuple(-30)).TupleRad(), (new HTuple(30)).TupleRad(),
                         0.001, 0, 0.4, "none", 10, 0.9, out hv_ModelRow, out hv_ModelColumn, out hv_ModelAngle,
                         out hv_ModelScore);
-                    HOperatorSet.ClearShapeModel(hv_ModelID);
                 }
 
                 if ((int)(new HTuple(hv_ModelScore.TupleLength())) != 0)
