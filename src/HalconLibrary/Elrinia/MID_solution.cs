@@ -692,7 +692,7 @@ namespace Elrinia
                         hv_AreaRatio.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
                         {
-                            hv_AreaRatio = hv_Area2 / hv_Area1;
+                            hv_AreaRatio = hv_Area2.TupleReal() / hv_Area1;
                         }
 
                         hv_GrayVal.Dispose(); hv_band.Dispose();
