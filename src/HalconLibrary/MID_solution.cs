@@ -37,7 +37,7 @@ namespace Elrinia
         HOperatorSet.AreaCenter(ho_RegionSel, out hv_Area, out hv_Row1, out hv_Column);
         //Parameter 4
         hv_RowC.Dispose(); hv_ColumnC.Dispose(); hv_Radius.Dispose();
-        HOperatorSet.SmallestCircle(ho_Region, out hv_RowC, out hv_ColumnC, out hv_Radius);
+        HOperatorSet.SmallestCircle(ho_RegionSel, out hv_RowC, out hv_ColumnC, out hv_Radius);
         hv_RRatio.Dispose();
         using (HDevDisposeHelper dh = new HDevDisposeHelper())
         {
