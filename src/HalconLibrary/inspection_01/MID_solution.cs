@@ -340,8 +340,6 @@ namespace Elrinia
                             //*修改检测外边缘函数Border_Hole，实现图像基准匹配反射理对齐
                             Border_Hole(ho_Image, ho_ObjectSelected, out ho_DefectRegionBorder_Hole_1
                                 );
-                            ho_DefectRegionBorder_Hole_1.Dispose();
-                            HalconDotNet.HOperatorSet.GenEmptyObj(out ho_DefectRegionBorder_Hole_1);
                             {
                                 HalconDotNet.HObject ExpTmpOutVar_0;
                                 HalconDotNet.HOperatorSet.Union2(ho_DefectRegionBorder_Hole, ho_DefectRegionBorder_Hole_1,
