@@ -123,7 +123,7 @@ namespace Elrinia
                 inkpart_internal_num_dilation.Dispose();
                 inkpart_internal_num_dilation = 1.5;
                 ho_inkpart_defect_region.Dispose();
-                HOperatorSet.DilationCircle(inkpart_internal_ra_le, out ho_inkpart_defect_region, inkpart_internal_num_dilation);
+                HOperatorSet.DilationCircle(inkpart_internal_region_block, out ho_inkpart_defect_region, inkpart_internal_num_dilation);
                 HObject ExpTmpOutVar_3;
                 HOperatorSet.Union1(ho_inkpart_defect_region, out ExpTmpOutVar_3);
                 ho_inkpart_defect_region.Dispose();
