@@ -135,7 +135,7 @@ namespace Elrinia
         hv_Radioscope_dilationCircle.Dispose();
         hv_Radioscope_dilationCircle = 1.5;
         ho_inkpart_defect_region.Dispose();
-        HOperatorSet.DilationCircle(ho_inkpart_hole_SelectedRegions, out ho_inkpart_defect_region, hv_Radioscope_dilationCircle);
+        HOperatorSet.DilationCircle(ho_inkpart_hole_defect_region_dilation, out ho_inkpart_defect_region, hv_Radioscope_dilationCircle);
         {
           HObject ExpTmpOutVar_0__1;
           HOperatorSet.Union1(ho_inkpart_defect_region, out ExpTmpOutVar_0__1);

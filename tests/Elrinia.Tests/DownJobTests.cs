@@ -123,15 +123,16 @@ namespace Elrinia.Tests
         }
 
         [Fact]
-        public void InTheInkBandOnlyDefectsBrighterThanTheMeanGrayCountFaintOnesOnlyAwayFromItsEdge()
+        public void InTheInkBandBrightDefectsAndThroughEmphasisFaintAndDarkOnesAreReported()
         {
-            // band rows 50..149 x cols 50..249 of gray 120 (mean_gray 120: mean+20 anywhere, mean+10 15.5 px inside)
+            // band rows 50..149 x cols 50..249 of gray 120 (mean_gray 120: mean+20 anywhere, mean+10 15.5 px inside
+            // or in the emphasized image, where a dark spot leaves a bright ring)
             HOperatorSet.GenImageConst(out HObject image, "byte", 300, 200);
             image = Paint(image, 120, new[] { 0, 0, 199, 299 });
             image = Paint(image, 150, new[] { 60, 60, 64, 64 });      // bright, near the edge: reported
             image = Paint(image, 135, new[] { 98, 148, 102, 152 });   // faint, deep inside: reported
-            image = Paint(image, 135, new[] { 55, 200, 59, 204 });    // faint, near the edge: not
-            image = Paint(image, 20, new[] { 98, 100, 102, 104 });    // dark: not
+            image = Paint(image, 135, new[] { 55, 200, 59, 204 });    // faint, near the edge: reported
+            image = Paint(image, 20, new[] { 98, 100, 102, 104 });    // dark: reported
             image = Paint(image, 200, new[] { 160, 100, 164, 104 });  // outside the band: not
             var down = new DOWN_solution();
             Set(down, "mean_gray", 120);
@@ -139,8 +140,8 @@ namespace Elrinia.Tests
             down.Extract_inkpart_defects(image, Rect(50, 50, 149, 249), Empty(), Empty(), out HObject defects);
             HOperatorSet.Connection(defects, out HObject parts);
             HOperatorSet.AreaCenter(parts, out HTuple area, out HTuple row, out HTuple col);
-            Assert.Equal(new[] { 62.0, 100.0 }, row.DArr);
-            Assert.Equal(new[] { 62.0, 150.0 }, col.DArr);
+            Assert.Equal(new[] { 57.0, 62.0, 100.0, 100.0 }, row.DArr);
+            Assert.Equal(new[] { 202.0, 62.0, 102.0, 150.0 }, col.DArr);
             Assert.True(area[0].L > 25 && area[1].L > 25);               // each dilated by 1.5
         }
 
