@@ -467,7 +467,7 @@ internal partial class MID_solution
           HOperatorSet.AreaCenter(ho_Region, out hv_Area, out hv_RowCenter, out hv_ColumnCenter
               );
           hv_phi_S.Dispose();
-          hv_phi_S = hv_Defect_Area.TupleSelect(hv_I - 1) / hv_Area;
+          hv_phi_S = hv_Defect_Area.TupleSelect(hv_I - 1).TupleReal() / hv_Area;
           {
             HTuple ExpTmpOutVar_0;
             HOperatorSet.TupleConcat(hv_Areas, hv_phi_S, out ExpTmpOutVar_0);
