@@ -65,10 +65,10 @@ namespace Elrinia
                 if ((int)(new HTuple(hv_sel_Area.TupleGreater(0))) != 0)
                 {
                     hv_LH_Area.Dispose(); hv_LH_Row.Dispose(); hv_LH_col.Dispose();
-                    HOperatorSet.AreaCenter(ho_ErrorRegionOpenRemoved, out hv_LH_Area, out hv_LH_Row,
+                    HOperatorSet.AreaCenter(ho_SelectedRegions, out hv_LH_Area, out hv_LH_Row,
                         out hv_LH_col);
                     hv_Row.Dispose(); hv_Column.Dispose(); hv_Phi.Dispose(); hv_Length1.Dispose(); hv_Length2.Dispose();
-                    HOperatorSet.SmallestRectangle2(ho_ErrorRegionOpenRemoved, out hv_Row, out hv_Column,
+                    HOperatorSet.SmallestRectangle2(ho_SelectedRegions, out hv_Row, out hv_Column,
                         out hv_Phi, out hv_Length1, out hv_Length2);
                     ho_Rectangle.Dispose();
                     HOperatorSet.GenRectangle2(out ho_Rectangle, hv_Row, hv_Column, hv_Phi,
@@ -179,7 +179,7 @@ namespace Elrinia
                 HOperatorSet.AreaCenter(ho_SelectedRegion, out hv_Area, out hv_Row, out hv_Column);
                 //get defects attributes
                 hv_Circle_Row.Dispose(); hv_Circle_Column.Dispose(); hv_Circle_Radius.Dispose();
-                HOperatorSet.SmallestCircle(ho_Region, out hv_Circle_Row, out hv_Circle_Column,
+                HOperatorSet.SmallestCircle(ho_SelectedRegion, out hv_Circle_Row, out hv_Circle_Column,
                     out hv_Circle_Radius);
 
                 hv_ratio.Dispose();
