@@ -397,7 +397,7 @@ namespace Elrinia
                         hv_Ratio.Dispose();
                         using (new HDevDisposeHelper())
                         {
-                            hv_Ratio = hv_Defect_Area.TupleSelect(hv_Index - 1) / hv_SubArea;
+                            hv_Ratio = hv_Defect_Area.TupleSelect(hv_Index - 1).TupleReal() / hv_SubArea;
                         }
                         using (new HDevDisposeHelper())
                         {
