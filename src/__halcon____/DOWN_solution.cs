@@ -99,7 +99,6 @@ namespace Elrinia
                             HOperatorSet.FindShapeModel(ho_ImageZoom, hv_temp_shape_model, new HTuple(-30).TupleRad(),
                                 new HTuple(30).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row2_match,
                                 out hv_Column2_match, out hv_Angle2_match, out hv_Score_match);
-                            HOperatorSet.ClearShapeModel(hv_temp_shape_model);
                         }
                         if ((int)(new HTuple(hv_Score_match.TupleGreaterEqual(0.1))) != 0)
                         {
@@ -242,7 +241,6 @@ namespace Elrinia
                     HOperatorSet.FindShapeModel(ho_ImageZoom, hv_temp_shape_model, new HTuple(-30).TupleRad(),
                         new HTuple(30).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row2_match,
                         out hv_Column2_match, out hv_Angle2_match, out hv_Score_match);
-                    HOperatorSet.ClearShapeModel(hv_temp_shape_model);
                 }
 
                 if ((int)(new HTuple(hv_Score_match.TupleGreaterEqual(0.3))) != 0)
