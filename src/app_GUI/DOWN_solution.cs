@@ -415,7 +415,6 @@ namespace Elrinia
                     HOperatorSet.FindShapeModel(ho_Image_zoom, hv_shapeModel, ((new HTuple(-90)).TupleRad()
                         ), ((new HTuple(90)).TupleRad()), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row,
                         out hv_Column, out hv_Angle, out hv_Score);
-                    HOperatorSet.ClearShapeModel(hv_shapeModel);
                 }
                 if ((int)(new HTuple(hv_Score.TupleGreaterEqual(0.6))) != 0)
                 {
