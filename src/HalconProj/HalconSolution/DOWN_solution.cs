@@ -371,7 +371,7 @@ namespace Elrinia
                         using (new HDevDisposeHelper())
                         {
                             hv_Bright_Work = hv_Defect_Area.TupleSelect(
-                                hv_i - 1) / hv_Area_Bright;
+                                hv_i - 1).TupleReal() / hv_Area_Bright;
                         }
                         using (new HDevDisposeHelper())
                         {
