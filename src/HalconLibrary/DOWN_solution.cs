@@ -522,7 +522,6 @@ namespace Elrinia
                 HalconDotNet.HOperatorSet.FindShapeModel(ho_ImageZoomed, hv_ModelID, new HalconDotNet.HTuple(0).TupleRad(),
                     new HalconDotNet.HTuple(360).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9,
                     out hv_Row, out hv_Column, out hv_Phi, out hv_Score);
-                HalconDotNet.HOperatorSet.ClearShapeModel(hv_ModelID);
 
                 if (hv_Score.TupleGreaterEqual(0.4).I != 0)
                 {

@@ -71,8 +71,9 @@ namespace Elrinia.Tests
             Assert.InRange(got.r, want.r - 4, want.r + 4); Assert.InRange(got.c, want.c - 4, want.c + 4);
             Assert.InRange(got.a, 16 * 31 * 51 - 800, 16 * 31 * 51 + 800);
 
-            // the job clears the caller's model: the same dictionary cannot be used twice
-            Assert.Throws<HalconException>(() => up.Match_boundry(GlassImage(401.5, 501.5, 0), out _, out _, 1, out _));
+            // the job keeps the caller's model: it matches again
+            up.Match_boundry(GlassImage(401.5, 501.5, 0), out _, out _, 1, out info);
+            Assert.Equal(1, info.I);
 
             // an image with something else in it: no match
             up = UpWithCoverModel(out model);

@@ -355,7 +355,6 @@ namespace Elrinia
 					HOperatorSet.FindShapeModel(ho_Image, hv_ModelID, (new HTuple(-30)).TupleRad()
 						, (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 
 						0.9, out hv_RowCheck, out hv_ColumnCheck, out hv_AngleCheck, out hv_Score);
-					HOperatorSet.ClearShapeModel(hv_ModelID);
 				}
 				if ((int)(new HTuple(hv_Score.TupleGreaterEqual(0.4))) != 0)
 				{
