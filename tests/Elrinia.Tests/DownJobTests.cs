@@ -33,7 +33,8 @@ namespace Elrinia.Tests
         {
             // down_image.png: spots r=5 at (450,85) in the left arm and (680,200) in the chin, a 3-px scratch
             // (650,300)-(690,400) and a blotch r=18 at (676,480), all brighter than the ink (120)
-            var r = Down(Image("down_image.png"));
+            HTuple dict = Dict("down");
+            var r = Down(Image("down_image.png"), null, Again(dict));
             Assert.Equal(1, T(r, "Pic_State").I);
             Assert.Equal(0, T(r, "Serious_Flag").I);
             Assert.Equal(4, Count(r, "Defect_region"));
@@ -51,7 +52,7 @@ namespace Elrinia.Tests
             Assert.InRange(T(r, "Surfaces_Areas").I, 1050, 1250);
             Assert.Equal(0, T(r, "IR_errors_Nums").I + T(r, "Text_errors_Nums").I + T(r, "Others_Nums").I);
 
-            var clean = Down(Image("down_reference.png"));
+            var clean = Down(Image("down_reference.png"), null, dict);   // the same shape models again: the job keeps them
             Assert.Equal(1, T(clean, "Pic_State").I);
             Assert.Equal(0, T(clean, "Serious_Flag").I);
             Assert.Equal(0, Count(clean, "Defect_region"));
@@ -68,13 +69,14 @@ namespace Elrinia.Tests
             var dict = Dict("down", glass, "[[0, 0, 1, 1], [0, 0, 1, 1], [159, 37, 182, 58], [162, 40, 178, 55], [162, 59, 179, 85], "
                 + "[[164, 62, 171, 81], [172, 70, 175, 73]]]", "{\"ShapeModels\": [[4, 8, 192, 152], 0, [159, 37, 182, 58], [162, 59, 179, 85], 0, 0]}");
 
-            var r = Down(glass, null, dict());
+            HTuple models = dict();
+            var r = Down(glass, null, Again(models));
             Assert.Equal(0, T(r, "IR_errors_Rows").Length + T(r, "Text_errors_Rows").Length);
             Assert.Equal(0, Count(r, "Defect_region"));
 
             // bright (240) discs r 7.5 at (680, 195) in the IR window and r 5.5 at (672, 310) in the logo's bar
             HOperatorSet.PaintRegion(Concat(Disc(680, 195, 7.5), Disc(672, 310, 5.5)), glass, out HObject flawed, 240, "fill");
-            r = Down(flawed, null, dict());
+            r = Down(flawed, null, models);
             Assert.Equal((680.0, 195.0), (T(r, "IR_errors_Rows").D, T(r, "IR_errors_Columns").D));
             Assert.Equal((672.0, 310.0), (T(r, "Text_errors_Rows").D, T(r, "Text_errors_Columns").D));
             HOperatorSet.AreaCenter((HObject)r["ho_Defect_region"], out _, out HTuple rows, out _);

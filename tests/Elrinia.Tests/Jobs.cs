@@ -28,7 +28,7 @@ namespace Elrinia.Tests
 
         public static HObject Image(string name) { HOperatorSet.ReadImage(out HObject image, Path.Combine(Data, name)); return image; }
 
-        /// <summary>The station's dictionary and shape models, built anew for every call as the example builds them (the job consumes both).</summary>
+        /// <summary>The station's dictionary and shape models, built as the example builds them (the job disposes the dictionary).</summary>
         public static HTuple Dict(string station) =>
             Example.Program.BuildDict(station, Path.Combine(Data, station + ".json"), Path.Combine(Data, station + "_reference.png"));
 
@@ -46,6 +46,8 @@ namespace Elrinia.Tests
             return () => Example.Program.BuildDict(station, json, png);
         }
 
+        /// <summary>A new dictionary with the same entries and the same shape models, for another call.</summary>
+        public static HTuple Again(HTuple dict) { HOperatorSet.CopyDict(dict, new HTuple(), new HTuple(), out HTuple copy); return copy; }
         public static HTuple T(Dictionary<string, object> r, string name) => (HTuple)r["hv_" + name];
         public static HObject Rect(int r1, int c1, int r2, int c2) { HOperatorSet.GenRectangle1(out HObject r, r1, c1, r2, c2); return r; }
         public static HObject Disc(double r, double c, double radius) { HOperatorSet.GenCircle(out HObject d, r, c, radius); return d; }

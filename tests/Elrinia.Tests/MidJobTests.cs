@@ -35,7 +35,8 @@ namespace Elrinia.Tests
             // Planted: a 30 x 30 notch in the ink edge at rows 900..929, columns 790..819; dark disks r 6 at (300,420) and (600,260)
             // and r 12 at (600,730), r 4 at (600,202) in the screen's edge band; a 5 x 200 line at rows 450..649, columns 560..564;
             // a 60 x 60 blotch at rows 650..709, columns 380..439.
-            var r = Mid(Image("mid_image.png"), Dict("mid"));
+            HTuple dict = Dict("mid");
+            var r = Mid(Image("mid_image.png"), Again(dict));
             Assert.Equal((1, 0), (T(r, "Pic_State").I, T(r, "Serious_Flag").I));
             Assert.Equal(1, T(r, "Boundary_errors_Nums").I);
             Assert.InRange(T(r, "Boundary_errors_Rows").D, 900, 929);
@@ -51,6 +52,7 @@ namespace Elrinia.Tests
             Assert.Equal((1, 3600L), (T(r, "Surfaces_Nums").I, T(r, "Surfaces_Areas").L));
             Assert.Equal((679.5, 409.5), (T(r, "Surfaces_Rows").D, T(r, "Surfaces_Columns").D));
             Assert.Equal(0, T(r, "Others_Nums").I);
+            Assert.Equal(4, T(Mid(Image("mid_image.png"), dict), "Points_Nums").I);   // the same shape models again: the job keeps them
         }
 
         [Fact]

@@ -26,7 +26,8 @@ namespace Elrinia.Tests
         {
             // up_image.png: a disc r=12 at (230,400), a disc r=5 at (250,750), a scratch (300,550)-(305,600) 3 px wide,
             // all gray 150 in the black ink, and a chip r=8 in the left edge at (500,100)
-            var r = Up(Image("up_image.png"));
+            HTuple dict = Dict("up");
+            var r = Up(Image("up_image.png"), Again(dict));
             Assert.Equal(1, T(r, "Pic_State").I);
             Assert.Equal(0, T(r, "Serious_Flag").I);
             Assert.Equal(1, T(r, "Surfaces_Nums").I);     // area >= UP_Surface_A (400)
@@ -45,7 +46,7 @@ namespace Elrinia.Tests
             Assert.Equal(0, T(r, "IR_errors_Nums").I + T(r, "Text_errors_Nums").I + T(r, "Others_Nums").I);
             Assert.Equal(4, ((HObject)r["ho_Defect_region"]).CountObj());
 
-            r = Up(Image("up_reference.png"));
+            r = Up(Image("up_reference.png"), dict);   // the same shape models again: the job keeps them
             Assert.Equal(1, T(r, "Pic_State").I);
             Assert.Equal(0, T(r, "Serious_Flag").I);
             Assert.Equal(0, T(r, "Points_Nums").I + T(r, "Lines_Nums").I + T(r, "Surfaces_Nums").I);
@@ -65,12 +66,13 @@ namespace Elrinia.Tests
             var dict = Dict("up", glass, "[[0, 0, 1, 1], [0, 0, 1, 1], [52, 192, 78, 218], [54, 194, 76, 216], [63, 71, 90, 125], "
                 + JsonSerializer.Serialize(logo) + "]", "{\"UP_Text_Gray\": [60, 150, 250], \"ShapeModels\": [[8, 12, 180, 288], 0, [52, 192, 78, 218], [63, 71, 90, 125], 0, 0]}");
 
-            var r = Up(glass, dict());
+            HTuple models = dict();
+            var r = Up(glass, Again(models));
             Assert.Equal(0, T(r, "IR_errors_Rows").Length + T(r, "Text_errors_Rows").Length);
             Assert.Equal(0, ((HObject)r["ho_Defect_region"]).CountObj());
 
             // a dark disc r 6.5 at (270, 835) in the IR window and a bright 10x10 patch in the E's stem
-            r = Up(Paint(Paint(glass, Disc(270, 835, 6.5), 30), Rect(300, 305, 309, 314), 250), dict());
+            r = Up(Paint(Paint(glass, Disc(270, 835, 6.5), 30), Rect(300, 305, 309, 314), 250), models);
             Assert.Equal((270.0, 835.0), (T(r, "IR_errors_Rows").D, T(r, "IR_errors_Columns").D));
             Assert.Equal((304.5, 309.5), (T(r, "Text_errors_Rows").D, T(r, "Text_errors_Columns").D));
             Assert.Equal(new[] { 270.0, 304.5 }, Rows((HObject)r["ho_Defect_region"]).OrderBy(x => x));
