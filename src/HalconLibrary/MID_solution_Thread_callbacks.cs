@@ -4,7 +4,7 @@ namespace Elrinia
 {
 	internal partial class MID_solution
 	{
-		private void d(HDevThread devThreadCB)
+		private void Screen_each_column_thread1(HDevThread devThreadCB)
 		{
 			try
 			{
@@ -32,7 +32,7 @@ namespace Elrinia
 			}
 		}
 
-		private void e(HDevThread devThreadCB)
+		private void Screen_each_column_thread2(HDevThread devThreadCB)
 		{
 			try
 			{
@@ -60,7 +60,7 @@ namespace Elrinia
 			}
 		}
 
-		private void f(HDevThread devThreadCB)
+		private void Screen_each_column_thread3(HDevThread devThreadCB)
 		{
 			try
 			{
@@ -88,7 +88,7 @@ namespace Elrinia
 			}
 		}
 
-		private void g(HDevThread devThreadCB)
+		private void Screen_each_column_thread4(HDevThread devThreadCB)
 		{
 			try
 			{
@@ -116,7 +116,7 @@ namespace Elrinia
 			}
 		}
 
-		private void h(HDevThread devThreadCB)
+		private void Screen_each_column_thread5(HDevThread devThreadCB)
 		{
 			try
 			{
@@ -144,7 +144,7 @@ namespace Elrinia
 			}
 		}
 
-		private void i(HDevThread devThreadCB)
+		private void Screen_each_column_thread6(HDevThread devThreadCB)
 		{
 			try
 			{
@@ -172,7 +172,7 @@ namespace Elrinia
 			}
 		}
 
-		private void j(HDevThread devThreadCB)
+		private void EdgeDetection_All_thread(HDevThread devThreadCB)
 		{
 			try
 			{
@@ -198,7 +198,7 @@ namespace Elrinia
 			}
 		}
 
-		private void k(HDevThread devThreadCB)
+		private void ScreenDetection_All_thread(HDevThread devThreadCB)
 		{
 			try
 			{
