@@ -15,14 +15,14 @@ namespace Elrinia
             HObject ho_Line_region_NG_tmp_2, ho_Line_region_NG_tmp_3;
             HObject ho_region_area;
             HObject ho_Skeleton = null, ho_Contours_line_Skeleton = null;
-            HObject ho_Lines_reginon = null, ho_obj3 = null;
+            HObject ho_Lines_selected = null, ho_Lines_selected_union = null;
             HObject ho_Lines_Skeleton = null, ho_Contours_Lines_Skeleton = null;
-            HObject ho_select_win_a = null, ho_select_win_b = null, ho_contour_n_n = null;
-            HObject ho_obj6 = null, ho_obj4 = null, ho_region_difference = null;
+            HObject ho_Lines_thick = null, ho_Lines_thick_union = null, ho_Lines_long = null;
+            HObject ho_Line_region_NG_tmp_2_union = null, ho_Line_region_NG_tmp_0_union = null, ho_region_difference = null;
             HObject ho_difference_connected = null, ho_region_dilation = null;
             HObject ho_region_near1 = null, ho_near_lines = null, ho_near_line_n = null;
             HObject ho_near_lines_split = null, ho_near_lines_CON = null;
-            HObject ho_region_defect_NG_lenth = null, ho_region_near_OK = null;
+            HObject ho_region_defect_NG_length = null, ho_region_near_OK = null;
             HObject ho_Line_region_defect = null;
             HObject ho_Line_region_NG_union_1, ho_Line_region_NG_union_2;
 
@@ -36,17 +36,17 @@ namespace Elrinia
             HTuple hv_Length_Skeleton = new HTuple(), hv_HalfLenth_Skeleton = new HTuple();
             HTuple hv_Num_Skeleton = new HTuple(), hv_Con_Length_Min_pix_Dim = new HTuple();
             HTuple hv_Find_a_w = new HTuple(), hv_Find_a_d = new HTuple(), hv_Tmp_a = new HTuple();
-            HTuple hv_Find_a_n_n = new HTuple(), hv_Inner_Row = new HTuple();
+            HTuple hv_Find_a_index = new HTuple(), hv_Inner_Row = new HTuple();
             HTuple hv_Inner_Column = new HTuple(), hv_Inner_Radius = new HTuple();
             HTuple hv_Number_c = new HTuple(), hv_Min_Line_W_Dim = new HTuple();
             HTuple hv_Max_Line_W_Dim = new HTuple(), hv_Max_Line_L_Dim = new HTuple();
             HTuple hv_con_W = new HTuple(), hv_Lines_Skeleton_Length = new HTuple();
             HTuple hv_diff_tmp = new HTuple(), hv_Find_de_w = new HTuple();
-            HTuple hv_Number_111 = new HTuple(), hv_Tmp_111 = new HTuple(), hv_Indices_a = new HTuple();
+            HTuple hv_Thin_num = new HTuple(), hv_Thin_ones = new HTuple(), hv_Indices_a = new HTuple();
             HTuple hv_diff_tmp_2 = new HTuple(), hv_Find_de_d = new HTuple();
-            HTuple hv_Number_222 = new HTuple(), hv_Tmp_222 = new HTuple(), hv_Indices_b = new HTuple();
+            HTuple hv_Thick_num = new HTuple(), hv_Thick_ones = new HTuple(), hv_Indices_b = new HTuple();
             HTuple hv_diff_tmp_3 = new HTuple(), hv_Find_de_L = new HTuple();
-            HTuple hv_Number_333 = new HTuple(), hv_Tmp_333 = new HTuple(), hv_Indices_c = new HTuple();
+            HTuple hv_Long_num = new HTuple(), hv_Long_ones = new HTuple(), hv_Indices_c = new HTuple();
             HTuple hv_difference_Area = new HTuple(), hv_difference_Row = new HTuple();
             HTuple hv_difference_Column = new HTuple(), hv_difference_Num = new HTuple();
             HTuple hv_near_lines_Number = new HTuple(), hv_near_lines_Area = new HTuple();
@@ -80,15 +80,15 @@ namespace Elrinia
             HOperatorSet.GenEmptyObj(out ho_region_area);
             HOperatorSet.GenEmptyObj(out ho_Skeleton);
             HOperatorSet.GenEmptyObj(out ho_Contours_line_Skeleton);
-            HOperatorSet.GenEmptyObj(out ho_Lines_reginon);
-            HOperatorSet.GenEmptyObj(out ho_obj3);
+            HOperatorSet.GenEmptyObj(out ho_Lines_selected);
+            HOperatorSet.GenEmptyObj(out ho_Lines_selected_union);
             HOperatorSet.GenEmptyObj(out ho_Lines_Skeleton);
             HOperatorSet.GenEmptyObj(out ho_Contours_Lines_Skeleton);
-            HOperatorSet.GenEmptyObj(out ho_select_win_a);
-            HOperatorSet.GenEmptyObj(out ho_select_win_b);
-            HOperatorSet.GenEmptyObj(out ho_contour_n_n);
-            HOperatorSet.GenEmptyObj(out ho_obj6);
-            HOperatorSet.GenEmptyObj(out ho_obj4);
+            HOperatorSet.GenEmptyObj(out ho_Lines_thick);
+            HOperatorSet.GenEmptyObj(out ho_Lines_thick_union);
+            HOperatorSet.GenEmptyObj(out ho_Lines_long);
+            HOperatorSet.GenEmptyObj(out ho_Line_region_NG_tmp_2_union);
+            HOperatorSet.GenEmptyObj(out ho_Line_region_NG_tmp_0_union);
             HOperatorSet.GenEmptyObj(out ho_region_difference);
             HOperatorSet.GenEmptyObj(out ho_difference_connected);
             HOperatorSet.GenEmptyObj(out ho_region_dilation);
@@ -97,7 +97,7 @@ namespace Elrinia
             HOperatorSet.GenEmptyObj(out ho_near_line_n);
             HOperatorSet.GenEmptyObj(out ho_near_lines_split);
             HOperatorSet.GenEmptyObj(out ho_near_lines_CON);
-            HOperatorSet.GenEmptyObj(out ho_region_defect_NG_lenth);
+            HOperatorSet.GenEmptyObj(out ho_region_defect_NG_length);
             HOperatorSet.GenEmptyObj(out ho_region_near_OK);
             HOperatorSet.GenEmptyObj(out ho_Line_region_defect);
             HOperatorSet.GenEmptyObj(out ho_Line_region_NG_union_1);
@@ -188,16 +188,16 @@ namespace Elrinia
                             HOperatorSet.TupleGenConst(new HTuple(hv_Find_a_d.TupleLength()), 1,
                                 out hv_Tmp_a);
                         }
-                        hv_Find_a_n_n.Dispose();
-                        HOperatorSet.TupleAdd(hv_Find_a_d, hv_Tmp_a, out hv_Find_a_n_n);
-                        ho_Lines_reginon.Dispose();
-                        HOperatorSet.SelectObj(ho_Line_region, out ho_Lines_reginon, hv_Find_a_n_n);
-                        ho_obj3.Dispose();
-                        HOperatorSet.Union1(ho_Lines_reginon, out ho_obj3);
+                        hv_Find_a_index.Dispose();
+                        HOperatorSet.TupleAdd(hv_Find_a_d, hv_Tmp_a, out hv_Find_a_index);
+                        ho_Lines_selected.Dispose();
+                        HOperatorSet.SelectObj(ho_Line_region, out ho_Lines_selected, hv_Find_a_index);
+                        ho_Lines_selected_union.Dispose();
+                        HOperatorSet.Union1(ho_Lines_selected, out ho_Lines_selected_union);
                         //
                         //长线宽度：内切圆直径
                         hv_Inner_Row.Dispose(); hv_Inner_Column.Dispose(); hv_Inner_Radius.Dispose();
-                        HOperatorSet.InnerCircle(ho_Lines_reginon, out hv_Inner_Row, out hv_Inner_Column,
+                        HOperatorSet.InnerCircle(ho_Lines_selected, out hv_Inner_Row, out hv_Inner_Column,
                             out hv_Inner_Radius);
                         hv_Number_c.Dispose();
                         using (HDevDisposeHelper dh = new HDevDisposeHelper())
@@ -231,7 +231,7 @@ namespace Elrinia
                         //
                         //长线长度：细化后的半长
                         ho_Lines_Skeleton.Dispose();
-                        HOperatorSet.Skeleton(ho_Lines_reginon, out ho_Lines_Skeleton);
+                        HOperatorSet.Skeleton(ho_Lines_selected, out ho_Lines_Skeleton);
                         ho_Contours_Lines_Skeleton.Dispose();
                         HOperatorSet.GenContourRegionXld(ho_Lines_Skeleton, out ho_Contours_Lines_Skeleton,
                             "center");
@@ -253,18 +253,18 @@ namespace Elrinia
                         HOperatorSet.TupleFind(hv_diff_tmp, -1, out hv_Find_de_w);
                         if ((int)(new HTuple(hv_Find_de_w.TupleNotEqual(-1))) != 0)
                         {
-                            hv_Number_111.Dispose();
+                            hv_Thin_num.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_Number_111 = new HTuple(hv_Find_de_w.TupleLength()
+                                hv_Thin_num = new HTuple(hv_Find_de_w.TupleLength()
                                     );
                             }
-                            hv_Tmp_111.Dispose();
-                            HOperatorSet.TupleGenConst(hv_Number_111, 1, out hv_Tmp_111);
+                            hv_Thin_ones.Dispose();
+                            HOperatorSet.TupleGenConst(hv_Thin_num, 1, out hv_Thin_ones);
                             hv_Indices_a.Dispose();
-                            HOperatorSet.TupleAdd(hv_Find_de_w, hv_Tmp_111, out hv_Indices_a);
+                            HOperatorSet.TupleAdd(hv_Find_de_w, hv_Thin_ones, out hv_Indices_a);
                             ho_Line_region_NG_tmp_0.Dispose();
-                            HOperatorSet.SelectObj(ho_Lines_reginon, out ho_Line_region_NG_tmp_0,
+                            HOperatorSet.SelectObj(ho_Lines_selected, out ho_Line_region_NG_tmp_0,
                                 hv_Indices_a);
                         }
                         //
@@ -278,23 +278,23 @@ namespace Elrinia
                         HOperatorSet.TupleFind(hv_diff_tmp_2, 1, out hv_Find_de_d);
                         if ((int)(new HTuple(hv_Find_de_d.TupleNotEqual(-1))) != 0)
                         {
-                            hv_Number_222.Dispose();
+                            hv_Thick_num.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_Number_222 = new HTuple(hv_Find_de_d.TupleLength()
+                                hv_Thick_num = new HTuple(hv_Find_de_d.TupleLength()
                                     );
                             }
-                            hv_Tmp_222.Dispose();
-                            HOperatorSet.TupleGenConst(hv_Number_222, 1, out hv_Tmp_222);
+                            hv_Thick_ones.Dispose();
+                            HOperatorSet.TupleGenConst(hv_Thick_num, 1, out hv_Thick_ones);
                             hv_Indices_b.Dispose();
-                            HOperatorSet.TupleAdd(hv_Find_de_d, hv_Tmp_222, out hv_Indices_b);
-                            ho_select_win_a.Dispose();
-                            HOperatorSet.SelectObj(ho_Lines_reginon, out ho_select_win_a, hv_Indices_b);
-                            ho_select_win_b.Dispose();
-                            HOperatorSet.Union1(ho_select_win_a, out ho_select_win_b);
+                            HOperatorSet.TupleAdd(hv_Find_de_d, hv_Thick_ones, out hv_Indices_b);
+                            ho_Lines_thick.Dispose();
+                            HOperatorSet.SelectObj(ho_Lines_selected, out ho_Lines_thick, hv_Indices_b);
+                            ho_Lines_thick_union.Dispose();
+                            HOperatorSet.Union1(ho_Lines_thick, out ho_Lines_thick_union);
                             {
                                 HObject ExpTmpOutVar_0;
-                                HOperatorSet.ConcatObj(ho_Line_region_NG_tmp_2, ho_select_win_b,
+                                HOperatorSet.ConcatObj(ho_Line_region_NG_tmp_2, ho_Lines_thick_union,
                                     out ExpTmpOutVar_0);
                                 ho_Line_region_NG_tmp_2.Dispose();
                                 ho_Line_region_NG_tmp_2 = ExpTmpOutVar_0;
@@ -311,36 +311,36 @@ namespace Elrinia
                         HOperatorSet.TupleFind(hv_diff_tmp_3, 1, out hv_Find_de_L);
                         if ((int)(new HTuple(hv_Find_de_L.TupleNotEqual(-1))) != 0)
                         {
-                            hv_Number_333.Dispose();
+                            hv_Long_num.Dispose();
                             using (HDevDisposeHelper dh = new HDevDisposeHelper())
                             {
-                                hv_Number_333 = new HTuple(hv_Find_de_L.TupleLength()
+                                hv_Long_num = new HTuple(hv_Find_de_L.TupleLength()
                                     );
                             }
-                            hv_Tmp_333.Dispose();
-                            HOperatorSet.TupleGenConst(hv_Number_333, 1, out hv_Tmp_333);
+                            hv_Long_ones.Dispose();
+                            HOperatorSet.TupleGenConst(hv_Long_num, 1, out hv_Long_ones);
                             hv_Indices_c.Dispose();
-                            HOperatorSet.TupleAdd(hv_Find_de_L, hv_Tmp_333, out hv_Indices_c);
-                            ho_contour_n_n.Dispose();
-                            HOperatorSet.SelectObj(ho_Lines_reginon, out ho_contour_n_n, hv_Indices_c);
+                            HOperatorSet.TupleAdd(hv_Find_de_L, hv_Long_ones, out hv_Indices_c);
+                            ho_Lines_long.Dispose();
+                            HOperatorSet.SelectObj(ho_Lines_selected, out ho_Lines_long, hv_Indices_c);
                             {
                                 HObject ExpTmpOutVar_0;
-                                HOperatorSet.ConcatObj(ho_Line_region_NG_tmp_2, ho_contour_n_n,
+                                HOperatorSet.ConcatObj(ho_Line_region_NG_tmp_2, ho_Lines_long,
                                     out ExpTmpOutVar_0);
                                 ho_Line_region_NG_tmp_2.Dispose();
                                 ho_Line_region_NG_tmp_2 = ExpTmpOutVar_0;
                             }
                         }
-                        ho_obj6.Dispose();
-                        HOperatorSet.Union1(ho_Line_region_NG_tmp_2, out ho_obj6);
+                        ho_Line_region_NG_tmp_2_union.Dispose();
+                        HOperatorSet.Union1(ho_Line_region_NG_tmp_2, out ho_Line_region_NG_tmp_2_union);
                         ho_Line_region_NG_tmp_2.Dispose();
-                        HOperatorSet.Connection(ho_obj6, out ho_Line_region_NG_tmp_2);
+                        HOperatorSet.Connection(ho_Line_region_NG_tmp_2_union, out ho_Line_region_NG_tmp_2);
                         //
                         //剔除过细的长线后，检查长线条数
-                        ho_obj4.Dispose();
-                        HOperatorSet.Union1(ho_Line_region_NG_tmp_0, out ho_obj4);
+                        ho_Line_region_NG_tmp_0_union.Dispose();
+                        HOperatorSet.Union1(ho_Line_region_NG_tmp_0, out ho_Line_region_NG_tmp_0_union);
                         ho_region_difference.Dispose();
-                        HOperatorSet.Difference(ho_obj3, ho_obj4, out ho_region_difference);
+                        HOperatorSet.Difference(ho_Lines_selected_union, ho_Line_region_NG_tmp_0_union, out ho_region_difference);
                         hv_difference_Area.Dispose(); hv_difference_Row.Dispose(); hv_difference_Column.Dispose();
                         HOperatorSet.AreaCenter(ho_region_difference, out hv_difference_Area,
                             out hv_difference_Row, out hv_difference_Column);
@@ -426,26 +426,26 @@ namespace Elrinia
                                         HOperatorSet.TupleGenConst(hv_N_No_3, 1, out hv_Tmp_3);
                                         hv_Indices.Dispose();
                                         HOperatorSet.TupleAdd(hv_Indices_2, hv_Tmp_3, out hv_Indices);
-                                        ho_region_defect_NG_lenth.Dispose();
-                                        HOperatorSet.SelectObj(ho_near_lines, out ho_region_defect_NG_lenth,
+                                        ho_region_defect_NG_length.Dispose();
+                                        HOperatorSet.SelectObj(ho_near_lines, out ho_region_defect_NG_length,
                                             hv_Indices);
                                         {
                                             HObject ExpTmpOutVar_0;
-                                            HOperatorSet.Union1(ho_region_defect_NG_lenth, out ExpTmpOutVar_0);
-                                            ho_region_defect_NG_lenth.Dispose();
-                                            ho_region_defect_NG_lenth = ExpTmpOutVar_0;
+                                            HOperatorSet.Union1(ho_region_defect_NG_length, out ExpTmpOutVar_0);
+                                            ho_region_defect_NG_length.Dispose();
+                                            ho_region_defect_NG_length = ExpTmpOutVar_0;
                                         }
                                     }
                                     else
                                     {
-                                        ho_region_defect_NG_lenth.Dispose();
-                                        HOperatorSet.GenEmptyObj(out ho_region_defect_NG_lenth);
+                                        ho_region_defect_NG_length.Dispose();
+                                        HOperatorSet.GenEmptyObj(out ho_region_defect_NG_length);
                                     }
                                     ho_region_near_OK.Dispose();
-                                    HOperatorSet.Difference(ho_region_near1, ho_region_defect_NG_lenth,
+                                    HOperatorSet.Difference(ho_region_near1, ho_region_defect_NG_length,
                                         out ho_region_near_OK);
                                     ho_Line_region_defect.Dispose();
-                                    HOperatorSet.Intersection(ho_obj3, ho_region_near_OK, out ho_Line_region_defect);
+                                    HOperatorSet.Intersection(ho_Lines_selected_union, ho_region_near_OK, out ho_Line_region_defect);
                                     ho_Line_region_NG_tmp_1.Dispose();
                                     HOperatorSet.Connection(ho_Line_region_defect, out ho_Line_region_NG_tmp_1);
                                 }
@@ -472,15 +472,15 @@ namespace Elrinia
                 ho_region_area.Dispose();
                 ho_Skeleton.Dispose();
                 ho_Contours_line_Skeleton.Dispose();
-                ho_Lines_reginon.Dispose();
-                ho_obj3.Dispose();
+                ho_Lines_selected.Dispose();
+                ho_Lines_selected_union.Dispose();
                 ho_Lines_Skeleton.Dispose();
                 ho_Contours_Lines_Skeleton.Dispose();
-                ho_select_win_a.Dispose();
-                ho_select_win_b.Dispose();
-                ho_contour_n_n.Dispose();
-                ho_obj6.Dispose();
-                ho_obj4.Dispose();
+                ho_Lines_thick.Dispose();
+                ho_Lines_thick_union.Dispose();
+                ho_Lines_long.Dispose();
+                ho_Line_region_NG_tmp_2_union.Dispose();
+                ho_Line_region_NG_tmp_0_union.Dispose();
                 ho_region_difference.Dispose();
                 ho_difference_connected.Dispose();
                 ho_region_dilation.Dispose();
@@ -489,7 +489,7 @@ namespace Elrinia
                 ho_near_line_n.Dispose();
                 ho_near_lines_split.Dispose();
                 ho_near_lines_CON.Dispose();
-                ho_region_defect_NG_lenth.Dispose();
+                ho_region_defect_NG_length.Dispose();
                 ho_region_near_OK.Dispose();
                 ho_Line_region_defect.Dispose();
                 ho_Line_region_NG_union_1.Dispose();
@@ -513,7 +513,7 @@ namespace Elrinia
                 hv_Find_a_w.Dispose();
                 hv_Find_a_d.Dispose();
                 hv_Tmp_a.Dispose();
-                hv_Find_a_n_n.Dispose();
+                hv_Find_a_index.Dispose();
                 hv_Inner_Row.Dispose();
                 hv_Inner_Column.Dispose();
                 hv_Inner_Radius.Dispose();
@@ -525,18 +525,18 @@ namespace Elrinia
                 hv_Lines_Skeleton_Length.Dispose();
                 hv_diff_tmp.Dispose();
                 hv_Find_de_w.Dispose();
-                hv_Number_111.Dispose();
-                hv_Tmp_111.Dispose();
+                hv_Thin_num.Dispose();
+                hv_Thin_ones.Dispose();
                 hv_Indices_a.Dispose();
                 hv_diff_tmp_2.Dispose();
                 hv_Find_de_d.Dispose();
-                hv_Number_222.Dispose();
-                hv_Tmp_222.Dispose();
+                hv_Thick_num.Dispose();
+                hv_Thick_ones.Dispose();
                 hv_Indices_b.Dispose();
                 hv_diff_tmp_3.Dispose();
                 hv_Find_de_L.Dispose();
-                hv_Number_333.Dispose();
-                hv_Tmp_333.Dispose();
+                hv_Long_num.Dispose();
+                hv_Long_ones.Dispose();
                 hv_Indices_c.Dispose();
                 hv_difference_Area.Dispose();
                 hv_difference_Row.Dispose();
@@ -566,15 +566,15 @@ namespace Elrinia
                 ho_region_area.Dispose();
                 ho_Skeleton.Dispose();
                 ho_Contours_line_Skeleton.Dispose();
-                ho_Lines_reginon.Dispose();
-                ho_obj3.Dispose();
+                ho_Lines_selected.Dispose();
+                ho_Lines_selected_union.Dispose();
                 ho_Lines_Skeleton.Dispose();
                 ho_Contours_Lines_Skeleton.Dispose();
-                ho_select_win_a.Dispose();
-                ho_select_win_b.Dispose();
-                ho_contour_n_n.Dispose();
-                ho_obj6.Dispose();
-                ho_obj4.Dispose();
+                ho_Lines_thick.Dispose();
+                ho_Lines_thick_union.Dispose();
+                ho_Lines_long.Dispose();
+                ho_Line_region_NG_tmp_2_union.Dispose();
+                ho_Line_region_NG_tmp_0_union.Dispose();
                 ho_region_difference.Dispose();
                 ho_difference_connected.Dispose();
                 ho_region_dilation.Dispose();
@@ -583,7 +583,7 @@ namespace Elrinia
                 ho_near_line_n.Dispose();
                 ho_near_lines_split.Dispose();
                 ho_near_lines_CON.Dispose();
-                ho_region_defect_NG_lenth.Dispose();
+                ho_region_defect_NG_length.Dispose();
                 ho_region_near_OK.Dispose();
                 ho_Line_region_defect.Dispose();
                 ho_Line_region_NG_union_1.Dispose();
@@ -607,7 +607,7 @@ namespace Elrinia
                 hv_Find_a_w.Dispose();
                 hv_Find_a_d.Dispose();
                 hv_Tmp_a.Dispose();
-                hv_Find_a_n_n.Dispose();
+                hv_Find_a_index.Dispose();
                 hv_Inner_Row.Dispose();
                 hv_Inner_Column.Dispose();
                 hv_Inner_Radius.Dispose();
@@ -619,18 +619,18 @@ namespace Elrinia
                 hv_Lines_Skeleton_Length.Dispose();
                 hv_diff_tmp.Dispose();
                 hv_Find_de_w.Dispose();
-                hv_Number_111.Dispose();
-                hv_Tmp_111.Dispose();
+                hv_Thin_num.Dispose();
+                hv_Thin_ones.Dispose();
                 hv_Indices_a.Dispose();
                 hv_diff_tmp_2.Dispose();
                 hv_Find_de_d.Dispose();
-                hv_Number_222.Dispose();
-                hv_Tmp_222.Dispose();
+                hv_Thick_num.Dispose();
+                hv_Thick_ones.Dispose();
                 hv_Indices_b.Dispose();
                 hv_diff_tmp_3.Dispose();
                 hv_Find_de_L.Dispose();
-                hv_Number_333.Dispose();
-                hv_Tmp_333.Dispose();
+                hv_Long_num.Dispose();
+                hv_Long_ones.Dispose();
                 hv_Indices_c.Dispose();
                 hv_difference_Area.Dispose();
                 hv_difference_Row.Dispose();
