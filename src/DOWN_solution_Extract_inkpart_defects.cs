@@ -13,8 +13,8 @@ namespace Elrinia
     {
       // Local iconic variables 
       HObject ho_inkpart_img, ho_inkpart_erosion_region = null, ho_inkpart_imgerosion;
-      HObject ho_inkpart_img_reduced, ho_inkpart_erosion_region1, ho_inkpart_imgerosion1;
-      HObject ho_iinkpart_img_reduced, ho_inkpart_img_hole, ho_inkpart_hole_defect_region;
+      HObject ho_inkpart_eroded_region, ho_inkpart_eroded_img, ho_anti_LISTEN_img;
+      HObject ho_inkpart_eroded_defect_region, ho_inkpart_img_hole, ho_inkpart_hole_defect_region;
       HObject ho_inkpart_hole_defect_region_union1, ho_inkpart_hole_defect_ConnectedRegions;
       HObject ho_inkpart_hole_SelectedRegions, ho_inkpart_hole_RegionUnion;
       HObject ho_inkpart_hole_defect_region_emphasize;
@@ -24,7 +24,7 @@ namespace Elrinia
       // Local control variables 
 
       HTuple hv_mean_gray_head_hole = new HTuple(), hv_mean_gray_head_inkpart = new HTuple();
-      HTuple hv_mean_gray_hole_rigion_inkpart = new HTuple();
+      HTuple hv_mean_gray_hole_region_inkpart = new HTuple();
       HTuple hv_hole_inner_radius_min = new HTuple(), hv_mean_gray_threshold_detect_hole = new HTuple();
       HTuple hv_Radioscope_dilationCircle = new HTuple();
       // Initialize local and output iconic variables 
@@ -32,10 +32,10 @@ namespace Elrinia
       HOperatorSet.GenEmptyObj(out ho_inkpart_img);
       HOperatorSet.GenEmptyObj(out ho_inkpart_erosion_region);
       HOperatorSet.GenEmptyObj(out ho_inkpart_imgerosion);
-      HOperatorSet.GenEmptyObj(out ho_inkpart_img_reduced);
-      HOperatorSet.GenEmptyObj(out ho_inkpart_erosion_region1);
-      HOperatorSet.GenEmptyObj(out ho_inkpart_imgerosion1);
-      HOperatorSet.GenEmptyObj(out ho_iinkpart_img_reduced);
+      HOperatorSet.GenEmptyObj(out ho_inkpart_eroded_region);
+      HOperatorSet.GenEmptyObj(out ho_inkpart_eroded_img);
+      HOperatorSet.GenEmptyObj(out ho_anti_LISTEN_img);
+      HOperatorSet.GenEmptyObj(out ho_inkpart_eroded_defect_region);
       HOperatorSet.GenEmptyObj(out ho_inkpart_img_hole);
       HOperatorSet.GenEmptyObj(out ho_inkpart_hole_defect_region);
       HOperatorSet.GenEmptyObj(out ho_inkpart_hole_defect_region_union1);
@@ -60,12 +60,12 @@ namespace Elrinia
         ho_inkpart_erosion_region = ExpTmpOutVar_0;
         ho_inkpart_imgerosion.Dispose();
         HOperatorSet.ReduceDomain(ho_pre_image, ho_inkpart_erosion_region, out ho_inkpart_imgerosion);
-        ho_inkpart_img_reduced.Dispose();
-        HOperatorSet.ErosionCircle(ho_inkpart_region, out ho_inkpart_img_reduced, 15.5);
-        ho_inkpart_erosion_region1.Dispose();
-        HOperatorSet.ReduceDomain(ho_pre_image, ho_inkpart_img_reduced, out ho_inkpart_erosion_region1);
-        ho_inkpart_imgerosion1.Dispose();
-        HOperatorSet.ReduceDomain(ho_pre_image, ho_anti_LISTEN_region, out ho_inkpart_imgerosion1);
+        ho_inkpart_eroded_region.Dispose();
+        HOperatorSet.ErosionCircle(ho_inkpart_region, out ho_inkpart_eroded_region, 15.5);
+        ho_inkpart_eroded_img.Dispose();
+        HOperatorSet.ReduceDomain(ho_pre_image, ho_inkpart_eroded_region, out ho_inkpart_eroded_img);
+        ho_anti_LISTEN_img.Dispose();
+        HOperatorSet.ReduceDomain(ho_pre_image, ho_anti_LISTEN_region, out ho_anti_LISTEN_img);
         hv_mean_gray_head_inkpart.Dispose();
         using (new HDevDisposeHelper())
         {
@@ -76,22 +76,22 @@ namespace Elrinia
         {
           hv_mean_gray_head_hole = ExpGetGlobalVar_head_mean_gray() + 10;
         }
-        hv_mean_gray_hole_rigion_inkpart.Dispose();
+        hv_mean_gray_hole_region_inkpart.Dispose();
         using (new HDevDisposeHelper())
         {
-          hv_mean_gray_hole_rigion_inkpart = ExpGetGlobalVar_mean_gray() + 20;
+          hv_mean_gray_hole_region_inkpart = ExpGetGlobalVar_mean_gray() + 20;
         }
-        ho_iinkpart_img_reduced.Dispose();
-        HOperatorSet.Threshold(ho_inkpart_erosion_region1, out ho_iinkpart_img_reduced, hv_mean_gray_head_inkpart,
+        ho_inkpart_eroded_defect_region.Dispose();
+        HOperatorSet.Threshold(ho_inkpart_eroded_img, out ho_inkpart_eroded_defect_region, hv_mean_gray_head_inkpart,
             255);
         ho_inkpart_img_hole.Dispose();
         HOperatorSet.Threshold(ho_inkpart_imgerosion, out ho_inkpart_img_hole, hv_mean_gray_head_hole,
             255);
         ho_inkpart_hole_defect_region.Dispose();
-        HOperatorSet.Threshold(ho_inkpart_img, out ho_inkpart_hole_defect_region, hv_mean_gray_hole_rigion_inkpart,
+        HOperatorSet.Threshold(ho_inkpart_img, out ho_inkpart_hole_defect_region, hv_mean_gray_hole_region_inkpart,
             255);
         ho_inkpart_hole_defect_region_union1.Dispose();
-        HOperatorSet.Union2(ho_iinkpart_img_reduced, ho_inkpart_img_hole, out ho_inkpart_hole_defect_region_union1);
+        HOperatorSet.Union2(ho_inkpart_eroded_defect_region, ho_inkpart_img_hole, out ho_inkpart_hole_defect_region_union1);
         {
           HObject ExpTmpOutVar_0__1;
           HOperatorSet.Union2(ho_inkpart_hole_defect_region_union1, ho_inkpart_hole_defect_region, out ExpTmpOutVar_0__1);
@@ -145,10 +145,10 @@ namespace Elrinia
         ho_inkpart_img.Dispose();
         ho_inkpart_erosion_region.Dispose();
         ho_inkpart_imgerosion.Dispose();
-        ho_inkpart_img_reduced.Dispose();
-        ho_inkpart_erosion_region1.Dispose();
-        ho_inkpart_imgerosion1.Dispose();
-        ho_iinkpart_img_reduced.Dispose();
+        ho_inkpart_eroded_region.Dispose();
+        ho_inkpart_eroded_img.Dispose();
+        ho_anti_LISTEN_img.Dispose();
+        ho_inkpart_eroded_defect_region.Dispose();
         ho_inkpart_img_hole.Dispose();
         ho_inkpart_hole_defect_region.Dispose();
         ho_inkpart_hole_defect_region_union1.Dispose();
@@ -164,7 +164,7 @@ namespace Elrinia
 
         hv_mean_gray_head_inkpart.Dispose();
         hv_mean_gray_head_hole.Dispose();
-        hv_mean_gray_hole_rigion_inkpart.Dispose();
+        hv_mean_gray_hole_region_inkpart.Dispose();
         hv_hole_inner_radius_min.Dispose();
         hv_mean_gray_threshold_detect_hole.Dispose();
         hv_Radioscope_dilationCircle.Dispose();
@@ -176,10 +176,10 @@ namespace Elrinia
         ho_inkpart_img.Dispose();
         ho_inkpart_erosion_region.Dispose();
         ho_inkpart_imgerosion.Dispose();
-        ho_inkpart_img_reduced.Dispose();
-        ho_inkpart_erosion_region1.Dispose();
-        ho_inkpart_imgerosion1.Dispose();
-        ho_iinkpart_img_reduced.Dispose();
+        ho_inkpart_eroded_region.Dispose();
+        ho_inkpart_eroded_img.Dispose();
+        ho_anti_LISTEN_img.Dispose();
+        ho_inkpart_eroded_defect_region.Dispose();
         ho_inkpart_img_hole.Dispose();
         ho_inkpart_hole_defect_region.Dispose();
         ho_inkpart_hole_defect_region_union1.Dispose();
@@ -195,7 +195,7 @@ namespace Elrinia
 
         hv_mean_gray_head_inkpart.Dispose();
         hv_mean_gray_head_hole.Dispose();
-        hv_mean_gray_hole_rigion_inkpart.Dispose();
+        hv_mean_gray_hole_region_inkpart.Dispose();
         hv_hole_inner_radius_min.Dispose();
         hv_mean_gray_threshold_detect_hole.Dispose();
         hv_Radioscope_dilationCircle.Dispose();
