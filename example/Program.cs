@@ -117,7 +117,7 @@ namespace Elrinia.Example
             ParameterInfo[] ps = m.GetParameters();
             object[] args = ps.Select(p => p.ParameterType == typeof(HObject) ? image : p.ParameterType == typeof(HTuple) ? dict
                 : p.ParameterType == typeof(CancellationTokenSource) ? new CancellationTokenSource()
-                : p.ParameterType == typeof(SpinLock) ? new SpinLock() : p.ParameterType == typeof(bool) ? (object)false : null).ToArray();
+                : p.ParameterType == typeof(SpinLock).MakeByRefType() ? new SpinLock() : p.ParameterType == typeof(bool) ? (object)false : null).ToArray();
             try { m.Invoke(null, args); }
             catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             for (int i = 0; i < ps.Length; i++)

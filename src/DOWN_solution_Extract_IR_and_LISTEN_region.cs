@@ -97,7 +97,7 @@ namespace Elrinia
                         {
                             hv_Row2_match.Dispose(); hv_Column2_match.Dispose(); hv_Angle2_match.Dispose(); hv_Score_match.Dispose();
                             HOperatorSet.FindShapeModel(ho_ImageZoom, hv_temp_shape_model, new HTuple(-30).TupleRad(),
-                                new HTuple(30).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row2_match,
+                                new HTuple(60).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row2_match,
                                 out hv_Column2_match, out hv_Angle2_match, out hv_Score_match);
                         }
                         if ((int)(new HTuple(hv_Score_match.TupleGreaterEqual(0.1))) != 0)
@@ -239,7 +239,7 @@ namespace Elrinia
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     HOperatorSet.FindShapeModel(ho_ImageZoom, hv_temp_shape_model, new HTuple(-30).TupleRad(),
-                        new HTuple(30).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row2_match,
+                        new HTuple(60).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row2_match,
                         out hv_Column2_match, out hv_Angle2_match, out hv_Score_match);
                 }
 

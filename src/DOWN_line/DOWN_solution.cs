@@ -339,7 +339,7 @@ namespace Elrinia
                 hv_Phi3.Dispose();
                 hv_Score1.Dispose();
                 HOperatorSet.FindShapeModel(ho_ImageZoom, model_handle, new HTuple(-30).TupleRad(), 
-                    new HTuple(30).TupleRad(), 0.001,
+                    new HTuple(60).TupleRad(), 0.001,
                     1, 0.4, "none", 10, 0.9, out hv_Row2, out hv_Column4,
                     out hv_Phi3, out hv_Score1);
                 if ((int)(new HTuple(hv_Score1.TupleGreaterEqual(0.4))) != 0)

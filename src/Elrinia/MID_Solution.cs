@@ -6,7 +6,7 @@ namespace Elrinia
     internal partial class MID_solution
     {
         public void HRegion_MidImg_EdgeScreen(HObject ho_Image, 
-    System.Threading.CancellationTokenSource cts,System.Threading.SpinLock Spinlock, bool CanIgnore,
+    System.Threading.CancellationTokenSource cts,ref System.Threading.SpinLock Spinlock, bool CanIgnore,
             out HObject ho_Edge_region, out HObject ho_Defect_region, out HObject ho_Point_region, out HObject ho_Line_region,
           out HObject ho_Surface_region, out HObject ho_Boundary_errors_region, out HObject ho_Screen_region, out HObject ho_Other_region, out HObject ho_Serious_region,
           HTuple hv_Param_DictHandle, out HTuple hv_Points_Rows, out HTuple hv_Points_Columns,

@@ -93,7 +93,7 @@ namespace Elrinia
                             {
                                 hv_template_row.Dispose(); hv_template_column.Dispose(); hv_template_angle.Dispose(); hv_template_score.Dispose();
                                 HOperatorSet.FindShapeModel(ho_ImageZoom, hv_shape_model2, (new HTuple(-30)).TupleRad()
-                                    , (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_template_row,
+                                    , (new HTuple(60)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_template_row,
                                     out hv_template_column, out hv_template_angle, out hv_template_score);
                             }
                         }
@@ -229,7 +229,7 @@ namespace Elrinia
                 {
                     hv_template_row.Dispose(); hv_template_column.Dispose(); hv_template_angle.Dispose(); hv_template_score.Dispose();
                     HOperatorSet.FindShapeModel(ho_ImageZoom, hv_shape_model2, (new HTuple(-30)).TupleRad()
-                        , (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_template_row,
+                        , (new HTuple(60)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_template_row,
                         out hv_template_column, out hv_template_angle, out hv_template_score);
                 }
 

@@ -132,7 +132,7 @@ namespace Elrinia
                 using (HDevDisposeHelper dh = new HDevDisposeHelper())
                 {
                     hv_ModelRow.Dispose(); hv_ModelColumn.Dispose(); hv_ModelAngle.Dispose(); hv_ModelScore.Dispose();
-                    HOperatorSet.FindShapeModel(ho_ImageZoom, hv_ModelID, (new HTuple(-30)).TupleRad(), (new HTuple(30)).TupleRad(),
+                    HOperatorSet.FindShapeModel(ho_ImageZoom, hv_ModelID, (new HTuple(-30)).TupleRad(), (new HTuple(60)).TupleRad(),
                         0.001, 0, 0.4, "none", 10, 0.9, out hv_ModelRow, out hv_ModelColumn, out hv_ModelAngle,
                         out hv_ModelScore);
                 }

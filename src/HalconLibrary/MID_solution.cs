@@ -436,7 +436,7 @@ namespace Elrinia
                 {
                     hv_Row1.Dispose(); hv_Column1.Dispose(); hv_Angle1.Dispose(); hv_Score.Dispose();
                     HOperatorSet.FindShapeModel(ho_Image, hv_ShapeModel, new HTuple(-30).TupleRad(),
-                        new HTuple(30).TupleRad(), 0.001, 1, 0.5, "none", 0, 0.9, out hv_Row1,
+                        new HTuple(60).TupleRad(), 0.001, 1, 0.5, "none", 0, 0.9, out hv_Row1,
                         out hv_Column1, out hv_Angle1, out hv_Score);
                 }
                 if ((int)(new HTuple((new HTuple(hv_Score.TupleLength())).TupleGreater(0))) != 0)

@@ -413,7 +413,7 @@ namespace Elrinia
                     hv_Angle.Dispose();
                     hv_Score.Dispose();
                     HOperatorSet.FindShapeModel(ho_Image_zoom, hv_shapeModel, ((new HTuple(-90)).TupleRad()
-                        ), ((new HTuple(90)).TupleRad()), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row,
+                        ), ((new HTuple(180)).TupleRad()), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row,
                         out hv_Column, out hv_Angle, out hv_Score);
                 }
                 if ((int)(new HTuple(hv_Score.TupleGreaterEqual(0.6))) != 0)

@@ -102,6 +102,10 @@ namespace Elrinia.Tests
             Assert.Contains("外轮廓匹配错误", e.Message);
             Assert.True(cts.IsCancellationRequested);
 
+            // the glass turned by +4 degrees about the image's centre: found (the outline search covers [-30, 30] degrees), both points reported
+            var four = Down(Turned(Image("down_image.png"), 4));
+            Assert.Equal((1, 2), (T(four, "Pic_State").I, T(four, "Points_Nums").I));
+
             // a 140 x 70 chunk broken out of the chin: a serious break where it is missing, no defect classification
             var chunk = Down(Paint(Image("down_image.png"), 250, new[] { 670, 260, 739, 399 }));
             Assert.Equal(1, T(chunk, "Pic_State").I);

@@ -57,6 +57,22 @@ namespace Elrinia.Tests
             foreach (var o in objs) HOperatorSet.ConcatObj(all, o, out all);
             return all;
         }
+        /// <summary>The image turned by <paramref name="degrees"/> about its centre, each gray value's region moved rigidly; the corner's gray fills.</summary>
+        public static HObject Turned(HObject image, double degrees)
+        {
+            HOperatorSet.GetImageSize(image, out HTuple w, out HTuple h);
+            HOperatorSet.Intensity(Rect(0, 0, 0, 0), image, out HTuple corner, out _);
+            HOperatorSet.GenImageConst(out HObject turned, "byte", w, h);
+            HOperatorSet.PaintRegion(Rect(0, 0, h.I - 1, w.I - 1), turned, out turned, corner, "fill");
+            HOperatorSet.VectorAngleToRigid((h.D - 1) / 2, (w.D - 1) / 2, 0, (h.D - 1) / 2, (w.D - 1) / 2, new HTuple(degrees).TupleRad(), out HTuple m);
+            for (int g = 0; g < 256; g++)
+            {
+                HOperatorSet.Threshold(image, out HObject r, g, g);
+                HOperatorSet.AffineTransRegion(r, out r, m, "nearest_neighbor");
+                if (g != corner.I) HOperatorSet.PaintRegion(r, turned, out turned, g, "fill");
+            }
+            return turned;
+        }
         public static HTuple Areas(HObject regions) { HOperatorSet.AreaCenter(regions, out HTuple a, out _, out _); return a; }
 
         /// <summary>Sets a global of UP_solution, DOWN_solution or MID_solution with its private ExpSetGlobalVar_* setter,
@@ -76,7 +92,7 @@ namespace Elrinia.Tests
                 if (ps[i].ParameterType == typeof(HObject)) args[i] = image;
                 else if (ps[i].ParameterType == typeof(HTuple)) args[i] = dict;
                 else if (ps[i].ParameterType == typeof(CancellationTokenSource)) args[i] = cts;
-                else if (ps[i].ParameterType == typeof(SpinLock)) args[i] = new SpinLock();
+                else if (ps[i].ParameterType == typeof(SpinLock).MakeByRefType()) args[i] = new SpinLock();
                 else if (ps[i].ParameterType == typeof(bool)) args[i] = canIgnore;
             }
             try { m.Invoke(null, args); }

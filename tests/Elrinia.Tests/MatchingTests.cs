@@ -58,11 +58,11 @@ namespace Elrinia.Tests
         [Fact]
         public void MatchBoundryFindsTheGlassShiftedAndTurnedAndRejectsAnImageWithoutIt()
         {
-            // turned by -10 degrees (the search covers [-30, 0] degrees) and shifted by (+30, -40)
+            // turned by +10 degrees (the search covers [-30, 30] degrees) and shifted by (+30, -40)
             var up = UpWithCoverModel(out HTuple model);
-            up.Match_boundry(GlassImage(431.5, 461.5, new HTuple(-10).TupleRad().D), out HObject cover, out HObject rect, 1, out HTuple info);
+            up.Match_boundry(GlassImage(431.5, 461.5, new HTuple(10).TupleRad().D), out HObject cover, out HObject rect, 1, out HTuple info);
             Assert.Equal(1, info.I);
-            HOperatorSet.VectorAngleToRigid(401.5, 501.5, 0, 431.5, 461.5, new HTuple(-10).TupleRad(), out HTuple truth);
+            HOperatorSet.VectorAngleToRigid(401.5, 501.5, 0, 431.5, 461.5, new HTuple(10).TupleRad(), out HTuple truth);
             var want = Map(truth, 4 * 100 + 1.5, 4 * 125 + 1.5);   // ROI 1's centre at full resolution
             var got = Centre(rect);
             Assert.InRange(got.r, want.r - 4, want.r + 4); Assert.InRange(got.c, want.c - 4, want.c + 4);

@@ -53,6 +53,11 @@ namespace Elrinia.Tests
             Assert.Equal((679.5, 409.5), (T(r, "Surfaces_Rows").D, T(r, "Surfaces_Columns").D));
             Assert.Equal(0, T(r, "Others_Nums").I);
             Assert.Equal(4, T(Mid(Image("mid_image.png"), dict), "Points_Nums").I);   // the same shape models again: the job keeps them
+
+            // the glass turned by +4 degrees about the image's centre: the notch is reported where it turned to, about (892.7, 821.7)
+            r = Mid(Turned(Image("mid_image.png"), 4), Dict("mid"));
+            Assert.InRange(T(r, "Boundary_errors_Rows").D, 878, 907);
+            Assert.InRange(T(r, "Boundary_errors_Columns").D, 807, 836);
         }
 
         [Fact]
@@ -75,7 +80,7 @@ namespace Elrinia.Tests
         }
 
         [Fact]
-        public void WithoutTheGlassPicStateIsMinusOneAndACancelledTokenStopsTheJobOnlyWithCanIgnore()
+        public void WithoutTheGlassPicStateIsMinusOneACancelledTokenStopsTheJobOnlyWithCanIgnoreAndTheJobWaitsForTheCallersLock()
         {
             HOperatorSet.GenImageConst(out HObject blank, "byte", 1000, 1200);
             var cancelled = new CancellationTokenSource();
@@ -84,6 +89,19 @@ namespace Elrinia.Tests
             Assert.Equal((-1, 0, 0), (T(r, "Pic_State").I, T(r, "Serious_Flag").I, T(r, "Points_Nums").I));
             var e = Assert.Throws<Exception>(() => Mid(Image("mid_image.png"), Dict("mid"), cancelled, canIgnore: true));
             Assert.Equal("已被NG", e.Message);
+
+            // the caller's SpinLock, held on another thread as the job starts: the job waits for it, then runs
+            var spin = new SpinLock();
+            var held = new ManualResetEventSlim();
+            new Thread(() => { bool taken = false; spin.Enter(ref taken); held.Set(); Thread.Sleep(300); spin.Exit(); }).Start();
+            held.Wait();
+            HTuple dict = Dict("mid"), picState = null;
+            var job = System.Threading.Tasks.Task.Run(() => ElriNiarary.mid_solution(blank, new CancellationTokenSource(), ref spin, true,
+                out _, out _, out _, out _, out _, out _, out _, out _, out _, dict,
+                out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _, out _,
+                out picState, out _, out _, out _, out _, out _, out _, out _));
+            Assert.True(job.Wait(30000));
+            Assert.Equal(-1, picState.I);
         }
 
         [Fact]

@@ -80,7 +80,7 @@ namespace Elrinia.Tests
         }
 
         [Fact]
-        public void GlassAtTheBorderTurnedGlassAndUncoveredCoverRoiTakeTheCodesErrorPaths()
+        public void GlassAtTheBorderUncoveredCoverRoiAndUnmatchedModelsTakeTheCodesErrorPathsATurnedGlassNot()
         {
             // the glass reaching the left image border: Pic_State -1, nothing inspected
             var r = Up(Paint(Image("up_reference.png"), Rect(80, 0, 1399, 99), 30));
@@ -88,15 +88,14 @@ namespace Elrinia.Tests
             Assert.Equal(0, T(r, "Surfaces_Rows").Length + T(r, "Points_Rows").Length + T(r, "Boundary_errors_Rows").Length);
             Assert.Equal(0, ((HObject)r["ho_Defect_region"]).CountObj());
 
-            // the glass (square corners) turned by +5 degrees about (740, 599.5): the outline search covers [-30, 0] degrees
+            // the glass (square corners) turned by +5 degrees about (740, 599.5): the outline search covers [-30, 30] degrees
             HOperatorSet.GenImageConst(out HObject turned, "byte", 1200, 1400);
             turned = Paint(turned, Rect(0, 0, 1399, 1199), 250);
             double a = new HTuple(5).TupleRad().D;
             HOperatorSet.GenRectangle2(out HObject glass, 740 + 140 * Math.Cos(a), 599.5 + 140 * Math.Sin(a), a, 500, 800);
             HOperatorSet.GenRectangle2(out HObject window, 740 + 290 * Math.Cos(a), 599.5 + 290 * Math.Sin(a), a, 350, 650);
             turned = Paint(Paint(turned, glass, 30), window, 240);
-            var e = Assert.Throws<HalconException>(() => Up(turned));
-            Assert.Equal("外轮廓匹配错误", e.Message);
+            Assert.Equal(1, T(Up(turned), "Pic_State").I);
 
             // the cover ROI (ShapeROIs[2]) reaching 60 rows above the glass: a serious break, returned at once
             HTuple dict = Dict("up");
@@ -118,8 +117,14 @@ namespace Elrinia.Tests
             cross = Paint(Paint(Paint(cross, Rect(0, 0, 79, 79), 30), Rect(38, 10, 41, 69), 220), Rect(10, 38, 69, 41), 220);
             HOperatorSet.CreateShapeModel(cross, "auto", -0.6, 1.2, "auto", "none", "use_polarity", "auto", "auto", out HTuple camhole);
             HOperatorSet.SetDictTuple(dict, "ShapeModels", models.TupleSelect(new HTuple(0, 1, 2, 3, 4)).TupleConcat(camhole));
-            e = Assert.Throws<HalconException>(() => Up(Image("up_image.png"), dict));
+            var e = Assert.Throws<HalconException>(() => Up(Image("up_image.png"), dict));
             Assert.Equal("CAMHOLE匹配错误", e.Message);
+
+            // the cross as the outline model (ShapeModels[0]): HalconException "外轮廓匹配错误"
+            dict = Dict("up");
+            HOperatorSet.SetDictTuple(dict, "ShapeModels", camhole.TupleConcat(models.TupleSelect(new HTuple(1, 2, 3, 4, 5))));
+            e = Assert.Throws<HalconException>(() => Up(Image("up_image.png"), dict));
+            Assert.Equal("外轮廓匹配错误", e.Message);
         }
 
         static HObject Found(HObject region) { HOperatorSet.Connection(region, out HObject c); return c; }

@@ -353,7 +353,7 @@ namespace Elrinia
 				{
 					hv_RowCheck.Dispose(); hv_ColumnCheck.Dispose(); hv_AngleCheck.Dispose(); hv_Score.Dispose();
 					HOperatorSet.FindShapeModel(ho_Image, hv_ModelID, (new HTuple(-30)).TupleRad()
-						, (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 
+						, (new HTuple(60)).TupleRad(), 0.001, 1, 0.4, "none", 10, 
 						0.9, out hv_RowCheck, out hv_ColumnCheck, out hv_AngleCheck, out hv_Score);
 				}
 				if ((int)(new HTuple(hv_Score.TupleGreaterEqual(0.4))) != 0)

@@ -353,7 +353,7 @@ namespace Elrinia
                 {
                     hv_Row1.Dispose(); hv_Column1.Dispose(); hv_Angle.Dispose(); hv_Score.Dispose();
                     HOperatorSet.FindShapeModel(ho_ImageZoomed, hv_ShapeModelID, (new HTuple(-30)).TupleRad()
-                        , (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row1,
+                        , (new HTuple(60)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row1,
                         out hv_Column1, out hv_Angle, out hv_Score);
                 }
                 //匹配上之后便利出匹配到的区域进行赋值

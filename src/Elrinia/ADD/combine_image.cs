@@ -361,7 +361,7 @@ namespace Elrinia
                 {
                     hv_Row.Dispose(); hv_Column.Dispose(); hv_Angle.Dispose(); hv_Score.Dispose();
                     HOperatorSet.FindShapeModel(ho_GrayImage5, hv_shape_model, (new HTuple(-30)).TupleRad()
-                        , (new HTuple(30)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row,
+                        , (new HTuple(60)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_Row,
                         out hv_Column, out hv_Angle, out hv_Score);
                 }
                 if ((int)(new HTuple(hv_Score.TupleGreaterEqual(0.4))) != 0)

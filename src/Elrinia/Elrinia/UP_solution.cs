@@ -393,7 +393,7 @@ namespace Elrinia
                 hv_match_angle.Dispose();
                 hv_match_score.Dispose();
                 HOperatorSet.FindShapeModel(ho_TEXT_region, hv_shape_TEXT_ID, (new HTuple(-90)).TupleRad()
-                    , (new HTuple(90)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_match_row,
+                    , (new HTuple(180)).TupleRad(), 0.001, 1, 0.4, "none", 10, 0.9, out hv_match_row,
                     out hv_match_column, out hv_match_angle, out hv_match_score);
 
                 if ((int)(new HTuple(hv_match_score.TupleGreaterEqual(0.6))) != 0)

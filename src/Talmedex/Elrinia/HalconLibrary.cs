@@ -118,7 +118,7 @@ namespace Elrinia
             }
         }
         public static void mid_solution(HObject ho_Image,
-            System.Threading.CancellationTokenSource cts, System.Threading.SpinLock Spinlock, bool CanIgnore, out HObject ho_Edge_region, out HObject ho_Defect_region,
+            System.Threading.CancellationTokenSource cts, ref System.Threading.SpinLock Spinlock, bool CanIgnore, out HObject ho_Edge_region, out HObject ho_Defect_region,
             out HObject ho_Point_region, out HObject ho_Line_region, out HObject ho_Surface_region,
             out HObject ho_Boundary_errors_region, out HObject ho_Screen_region, out HObject ho_Other_region,
             out HObject ho_Serious_region, HTuple hv_Param_DictHandle, out HTuple hv_Points_Rows,
@@ -138,7 +138,7 @@ namespace Elrinia
         {
             try
             {
-                MID.HRegion_MidImg_EdgeScreen(ho_Image, cts,Spinlock,CanIgnore, out ho_Edge_region, out ho_Defect_region,
+                MID.HRegion_MidImg_EdgeScreen(ho_Image, cts,ref Spinlock,CanIgnore, out ho_Edge_region, out ho_Defect_region,
                     out ho_Point_region, out ho_Line_region, out ho_Surface_region,
                     out ho_Boundary_errors_region, out ho_Screen_region, out ho_Other_region,
                     out ho_Serious_region, hv_Param_DictHandle, out hv_Points_Rows,
